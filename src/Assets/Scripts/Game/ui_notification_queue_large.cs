@@ -1,0 +1,23 @@
+namespace Assets.Scripts.Game
+{
+	/// <summary>
+	/// Passes large requests to RequestNotification; this OnEnable takes the place of the base one.
+	/// </summary>
+	public class ui_notification_queue_large : ui_notification_queue
+	{
+		void OnEnable ()
+		{
+			events.OnRequestingLargeNotification += EventsOnOnRequestingTopNotification;
+		}
+
+		private void EventsOnOnRequestingTopNotification (string message)
+		{
+			RequestNotification (message);
+		}
+
+		void OnDisable ()
+		{
+			events.OnRequestingLargeNotification -= EventsOnOnRequestingTopNotification;
+		}
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class baisclight_positioning : MonoBehaviour {
+
+
+public Vector3 Position;
+
+
+
+
+
+
+
+	void OnEnable ()
+	{
+
+
+
+
+
+	}
+
+
+
+
+
+
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class pickup_modelrotation : MonoBehaviour
+{
+
+
+	public Vector3 RotationSpeed;
+
+
+	void Update ()
+	{
+	
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class plarform_base : MonoBehaviour
+{
+
+
+
+}
