@@ -33,3 +33,8 @@ public enum GameStates
     randomgame_ready,
     hangar_only
 }
+
+/// <summary>
+/// The option screen open over the game; StateManager reads none as no option open.
+/// </summary>
+public enum OptionStates {none, sound, controls, about}

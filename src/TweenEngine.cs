@@ -393,3 +393,18 @@ public class TweenEngine : MonoBehaviour
 		}
 	}
 }
+
+public enum TweenType {Move, Rotate, Scale}
+
+public enum TweenEaseType {Linear, Cosine, Cubic, OutExpo}
+
+[System.Flags]
+public enum TweenFlags
+{
+	None = 0,
+	UI = 1,
+	Looping = 2,
+	TurnToFace = 4,
+	RelativeToParent = 8,
+	Backwards = 16
+}

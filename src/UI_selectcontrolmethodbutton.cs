@@ -47,4 +47,12 @@ public class UI_selectcontrolmethodbutton : MonoBehaviour
         events.OnChangingControls -= EventsOnOnChangingControls;
     }
     #endregion Unity Methods
+
+    /// <summary>
+    /// Called by the button press: switches the controls to this button's method.
+    /// </summary>
+    public void PerformButtonAction()
+    {
+        events.ChangeControls(ActiveMethod);
+    }
 }

@@ -142,10 +142,9 @@ public class button_SelectedModelPurchase : MonoBehaviour {
 			// label was drawn.
 			if (profile_manager.CanAffordModel())
 			{
-				// Gold is removed before the model is granted.
-				profile_manager.RemoveGold(7500);
-				
+				// The model is granted while the gold is still there, then the gold is removed.
 				profile_manager.PlayerProfile.Models.PurchasePlayerModel(player_model_manager.CurrentlySelectedModel);
+				profile_manager.RemoveGold(7500);
 				
 				// Buying selects the model but does not set or save LastModelSelected. Only the
 				// Equip branch does that.

@@ -1,10 +1,5 @@
 using UnityEngine;
 
-public enum ControlMethods{
-	swipe,
-	halves,
-}
-
 /// <summary>
 /// Reads tilt, left/right screen halves, or keyboard each frame. It publishes direction changes
 /// through events and copies the result into the static HorizontalInput.
@@ -111,7 +106,7 @@ public class input_master : MonoBehaviour {
 					}
 				}
 			}
-			htcdebugcode.DebugLineHorry = "Player touches count is "+ Input.touchCount + " and Horry is set to " + horry;
+			htcdebugcode.DebugLineGalratra = "Player touches count is "+ Input.touchCount + " and Horry is set to " + horry;
 		}
 
 

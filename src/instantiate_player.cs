@@ -7,8 +7,9 @@ public class instantiate_player : MonoBehaviour {
 
 	private void OnEnable()
 	{
+		events.OnGameStateChanging += EventsOnOnGameStateChanging;
 		// If this is enabled while the state is already ready_to_instantiate, the player spawns at
-		// once rather than waiting for a state change.
+		// once as well.
 		if(StateManager.CurrentGameState == GameStates.ready_to_instantiate)
 		{
 			EventsOnOnGameStateChanging(GameStates.ready_to_instantiate);
@@ -26,5 +27,6 @@ public class instantiate_player : MonoBehaviour {
 
 	private void OnDisable()
 	{
+		events.OnGameStateChanging -= EventsOnOnGameStateChanging;
 	}
 }

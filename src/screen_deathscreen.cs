@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using Assets.Scripts.Game;
 
 /// <summary>
 /// Fills the end-of-run panel on the deathscreen state and submits the round's gold to the board

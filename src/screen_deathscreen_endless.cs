@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using Assets.Scripts.Game;
 
 /// <summary>
 /// Endless-mode counterpart of screen_deathscreen, shown on randomgame_deathscreen. It submits no

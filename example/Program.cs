@@ -1,0 +1,107 @@
+// The start program: plays the engine's part for the game in src/ (loads scene 0, runs the frames, hands on input).
+// It reads commands from standard input, one a line, until the input ends; after each command one frame of 1/60 s
+// runs (wait runs its own). Blank lines and lines starting with # are skipped. The game's Debug.Log lines show what
+// happens. Commands:
+//   wait N               run N seconds of 1/60 s frames
+//   key left|right       the PC build's Horizontal axis at -1 / +1 for one frame, then released (turns the ball)
+//   key space|p|keypad0  a key of the PC build for one frame: dash, pause, rewarded ad
+//                        (the PC keys work with the tilt or buttons control method; halves takes taps)
+//   tap left|right       a tap (touch and mouse click) on the left or right half of the screen
+//   tilt X               the tilt sensor's x (Input.acceleration.x), held until changed
+//   press NAME [METHOD]  a 2D Toolkit button press on the live object NAME: METHOD, or else the button method its
+//                        components have (TryToPurchaseUpgrade, PerformButtonAction, SwitchButtonStates, ...)
+//   state S              a state button: welcome, shop, hangar, ships, or any GameStates name (prepare_game,
+//                        prepare_randomgame, play_randomgame, shop_display, ...)
+//   ship NAME            a ship picked in the ship list (the model preview)
+//   show                 the texts on screen and the state StateManager holds
+//   quit                 stop
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Program
+{
+	static readonly string[] ButtonMethods = { "TryToPurchaseUpgrade", "PerformButtonAction", "RequestButtonDirection", "ReturnToPreviousState",
+		"SwitchButtonStates", "RequestingOptionState", "KillVolume", "CallAchievements", "CallLeaderboards", "ReleaseButton" };
+
+	public static void Main()
+	{
+		Scenes.Setup();
+		Engine.LoadScene(0);
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0 || w[0].StartsWith("#")) continue;
+			Console.WriteLine("> " + line.Trim());
+			if (w[0] == "quit") break;
+			if (w[0] == "wait") { Engine.Run(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture)); continue; }
+			if (w[0] == "show") { Show(); continue; }
+			Command(w);
+			Engine.Step();
+			if (w[0] == "key") Input.SetAxis("Horizontal", 0);
+		}
+	}
+
+	static void Command(string[] w)
+	{
+		string a = w.Length > 1 ? w[1] : "";
+		switch (w[0])
+		{
+			case "key":
+				if (a == "left" || a == "right") Input.SetAxis("Horizontal", a == "left" ? -1 : 1);
+				else Input.PressKey(a == "space" ? KeyCode.Space : a == "p" ? KeyCode.P : KeyCode.Keypad0);
+				break;
+			case "tap": Input.Tap(new Vector3(Screen.width * (a == "left" ? 0.25f : 0.75f), Screen.height * 0.5f, 0)); break;
+			case "tilt": Input.acceleration = new Vector3(float.Parse(a, System.Globalization.CultureInfo.InvariantCulture), 0, 0); break;
+			case "press": Press(a, w.Length > 2 ? w[2] : null); break;
+			case "state":
+				string s = a == "welcome" ? "welcome_screen" : a == "shop" ? "shop_real" : a == "hangar" ? "hangar_only" : a == "ships" ? "player_model_select_screen" : a;
+				events.RequestGameStateChange((GameStates)Enum.Parse(typeof(GameStates), s));
+				break;
+			case "ship": events.RequestPlayerModelPreview(a); break;
+			default: Console.WriteLine("unknown command: " + w[0]); break;
+		}
+	}
+
+	// As tk2d delivers a press: the target method is sent to every component of the object that has it.
+	static void Press(string name, string method)
+	{
+		var comps = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => c.gameObject.name == name).ToList();
+		if (comps.Count == 0) { Console.WriteLine("no live object named " + name); return; }
+		const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+		var go = comps[0].gameObject;
+		bool sent = false;
+		foreach (var c in comps.Where(c => c.gameObject == go))
+		{
+			var m = method != null ? c.GetType().GetMethod(method, all, null, Type.EmptyTypes, null)
+				: ButtonMethods.Select(n => c.GetType().GetMethod(n, all, null, Type.EmptyTypes, null)).FirstOrDefault(x => x != null);
+			if (m != null) { m.Invoke(c, null); sent = true; }
+		}
+		if (!sent) Console.WriteLine(name + " has no button method " + method);
+	}
+
+	// The texts on screen: active text meshes, visible, not on a panel moved off the UI camera's view.
+	static void Show()
+	{
+		var cam = GameObject.FindGameObjectWithTag("UICamera");
+		var ui = cam != null ? cam.GetComponent<tk2dCamera>() : null;
+		Console.WriteLine("state: " + StateManager.CurrentGameState + (StateManager.CurrentOptionStates != OptionStates.none ? ", option " + StateManager.CurrentOptionStates : "")
+			+ (StateManager.CurrentlyPaused ? ", paused" : ""));
+		foreach (var t in UnityEngine.Object.FindObjectsOfType<tk2dTextMesh>())
+			if (!string.IsNullOrEmpty(t.text) && t.color.a > 0 && OnScreen(t.transform, ui))
+				Console.WriteLine("  " + t.gameObject.name + ": " + t.text);
+	}
+
+	static bool OnScreen(Transform t, tk2dCamera ui)
+	{
+		for (; t != null; t = t.parent)
+		{
+			if (ui == null || t.GetComponent<UIAnim_move>() == null) continue;
+			Vector3 p = t.position;
+			if (p.x < 0 || p.y < 0 || p.x > ui.nativeResolutionWidth || p.y > ui.nativeResolutionHeight) return false;
+		}
+		return true;
+	}
+}
