@@ -112,7 +112,7 @@ public static class Prefabs
 		return d;
 	}
 
-	static GameObject VentUp(GameObject t) { var v = Piece("_ventup", t); v.Add<level_tile_ventup>(u => u.JumpHeight = 2); return v; }
+	static GameObject VentUp(GameObject t) { var v = Piece("_ventup", t); v.Add<level_tile_ventup>(u => u.JumpHeight = 1); return v; }
 
 	static GameObject Pickup<T>(string name, System.Action<T> set = null) where T : pickup_base
 	{
@@ -121,7 +121,13 @@ public static class Prefabs
 		return g;
 	}
 
-	static GameObject Looks(GameObject g) { g.GetComponent<pickup_base>().PickupGraphics = Rend(Obj("graphics", g)); return g; }
+	static GameObject Looks(GameObject g)
+	{
+		var look = Rend(Obj("graphics", g));
+		look.Add<pickup_bob>();
+		g.GetComponent<pickup_base>().PickupGraphics = look;
+		return g;
+	}
 
 	static GameObject Relic(string name, string relic, string desc, int value)
 	{
@@ -136,10 +142,13 @@ public static class Prefabs
 		t.Add<ui_danger_icon_trigger>();
 		var head = Obj("head", t, 0, 0.25f);
 		var aware = head.Add<item_playerawareness>(a => { a.RightWidth = 6; a.LeftWifth = toxic ? 0 : 6; a.UpHeight = 0.5f; a.Downheight = 0.5f; });
+		// The rotating head turns its down side to the ball, so its barrel fires along the head's down.
 		if (!toxic) head.Add<item_rotatingturret>(r => r._aware = aware);
-		var line = Obj("laser", head).Add<LineRenderer>();
+		var barrel = Obj("barrel", head);
+		if (!toxic) barrel.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, -90));
+		var line = barrel.Add<LineRenderer>();
 		line.material = new Material((Shader)null);
-		head.Add<item_turretlaser>(l => { l._aware = aware; l.IsTurretToxic = toxic; l.ToxicLoad = 0.3f; l.TheLine = line; });
+		barrel.Add<item_turretlaser>(l => { l._aware = aware; l.IsTurretToxic = toxic; l.ToxicLoad = 0.3f; l.TheLine = line; });
 		return t;
 	}
 
@@ -158,13 +167,16 @@ public static class Prefabs
 		var p = Rend(Obj(name));
 		p.Add<player_controller>(c => {
 			c.StartMinSpeed = 1.5f; c.StartMaxSpeed = 4; c.AccelerationFloat = 3; c.MinFallSpeed = 2; c.MaxFallSpeed = 9;
-			c.WallBounceDistance = 0.5f; c.GroundedDistance = 0.25f; c.DashSpeed = 8; c.DashDuration = 0.4f; c.DashCooldown = 1;
+			c.WallBounceDistance = 0.3f; c.GroundedDistance = 0.25f; c.DashSpeed = 8; c.DashDuration = 0.4f; c.DashCooldown = 1;
 			c.RaycastPlacements = new[] { new Vector3(-0.2f, 0.2f, 0), new Vector3(0, 0.2f, 0), new Vector3(0.2f, 0.2f, 0) }; });
 		if (endless) p.Add<player_death_endless>(d => { d.ActiveState = GameStates.play_randomgame; d.CallOnDeath = GameStates.randomgame_deathscreen; });
-		else p.Add<player_death>();
-		p.Add<player_oxygen>();
+		else
+		{
+			p.Add<player_death>();
+			p.Add<player_radar>(r => { r.FinalRelicBlipPrefab = Blip("blip_final"); r.RelicBlipPrefab = Blip("blip_relic"); r.PointBlipPrefab = Blip("blip_point"); r.MaximumDepth = 20; });
+		}
+		p.Add<player_oxygen>(o => o.StartingOxygen = 40);
 		p.Add<player_magnet>(m => { m.MagnetRadius = 3; m.PullSpeed = 4; });
-		p.Add<player_radar>(r => { r.FinalRelicBlipPrefab = Blip("blip_final"); r.RelicBlipPrefab = Blip("blip_relic"); r.PointBlipPrefab = Blip("blip_point"); r.MaximumDepth = 20; });
 		p.Add<player_fader>(f => f.fadeTime = 0.5f);
 		p.Add<player_hazardimmunity>();
 		p.Add<player_airdrop>(a => a.TheParticle = Obj("airdrop", p).Add<ParticleSystem>());

@@ -6,14 +6,14 @@
 //   key left|right       the PC build's Horizontal axis at -1 / +1 for one frame, then released (turns the ball)
 //   key space|p|keypad0  a key of the PC build for one frame: dash, pause, rewarded ad
 //                        (the PC keys work with the tilt or buttons control method; halves takes taps)
-//   tap left|right       a tap (touch and mouse click) on the left or right half of the screen
+//   tap left|right       a tap (a mouse click, as the PC build takes it) on the left or right half of the screen
 //   tilt X               the tilt sensor's x (Input.acceleration.x), held until changed
 //   press NAME [METHOD]  a 2D Toolkit button press on the live object NAME: METHOD, or else the button method its
 //                        components have (TryToPurchaseUpgrade, PerformButtonAction, SwitchButtonStates, ...)
 //   state S              a state button: welcome, shop, hangar, ships, or any GameStates name (prepare_game,
 //                        prepare_randomgame, play_randomgame, shop_display, ...)
 //   ship NAME            a ship picked in the ship list (the model preview)
-//   show                 the texts on screen and the state StateManager holds
+//   show                 the texts on screen (text meshes, OnGUI labels) and the state StateManager holds
 //   quit                 stop
 using System;
 using System.Linq;
@@ -23,7 +23,7 @@ using UnityEngine;
 public static class Program
 {
 	static readonly string[] ButtonMethods = { "TryToPurchaseUpgrade", "PerformButtonAction", "RequestButtonDirection", "ReturnToPreviousState",
-		"SwitchButtonStates", "RequestingOptionState", "KillVolume", "CallAchievements", "CallLeaderboards", "ReleaseButton" };
+		"SwitchButtonStates", "RequestingOptionState", "KillVolume", "CallAchievements", "CallLeaderboards" };
 
 	public static void Main()
 	{
@@ -36,11 +36,15 @@ public static class Program
 			if (w.Length == 0 || w[0].StartsWith("#")) continue;
 			Console.WriteLine("> " + line.Trim());
 			if (w[0] == "quit") break;
-			if (w[0] == "wait") { Engine.Run(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture)); continue; }
-			if (w[0] == "show") { Show(); continue; }
-			Command(w);
-			Engine.Step();
-			if (w[0] == "key") Input.SetAxis("Horizontal", 0);
+			try
+			{
+				if (w[0] == "wait") { Engine.Run(Number(w[1])); continue; }
+				if (w[0] == "show") { Show(); continue; }
+				Command(w);
+				Engine.Step();
+				if (w[0] == "key") Input.SetAxis("Horizontal", 0);
+			}
+			catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException) { Console.WriteLine("bad command: " + line.Trim()); }
 		}
 	}
 
@@ -53,8 +57,8 @@ public static class Program
 				if (a == "left" || a == "right") Input.SetAxis("Horizontal", a == "left" ? -1 : 1);
 				else Input.PressKey(a == "space" ? KeyCode.Space : a == "p" ? KeyCode.P : KeyCode.Keypad0);
 				break;
-			case "tap": Input.Tap(new Vector3(Screen.width * (a == "left" ? 0.25f : 0.75f), Screen.height * 0.5f, 0)); break;
-			case "tilt": Input.acceleration = new Vector3(float.Parse(a, System.Globalization.CultureInfo.InvariantCulture), 0, 0); break;
+			case "tap": Input.Click(new Vector3(Screen.width * (a == "left" ? 0.25f : 0.75f), Screen.height * 0.5f, 0)); break;
+			case "tilt": Input.acceleration = new Vector3(Number(a), 0, 0); break;
 			case "press": Press(a, w.Length > 2 ? w[2] : null); break;
 			case "state":
 				string s = a == "welcome" ? "welcome_screen" : a == "shop" ? "shop_real" : a == "hangar" ? "hangar_only" : a == "ships" ? "player_model_select_screen" : a;
@@ -64,6 +68,8 @@ public static class Program
 			default: Console.WriteLine("unknown command: " + w[0]); break;
 		}
 	}
+
+	static float Number(string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
 
 	// As tk2d delivers a press: the target method is sent to every component of the object that has it.
 	static void Press(string name, string method)
@@ -92,6 +98,7 @@ public static class Program
 		foreach (var t in UnityEngine.Object.FindObjectsOfType<tk2dTextMesh>())
 			if (!string.IsNullOrEmpty(t.text) && t.color.a > 0 && OnScreen(t.transform, ui))
 				Console.WriteLine("  " + t.gameObject.name + ": " + t.text);
+		foreach (string l in GUI.Labels.Where(l => !string.IsNullOrEmpty(l))) Console.WriteLine("  gui: " + l);
 	}
 
 	static bool OnScreen(Transform t, tk2dCamera ui)

@@ -235,7 +235,7 @@ public static class Scenes
 			var s = bar.gameObject.Add<UI_saveslidervalue>(u => { u.theBar = bar; u.VariableName = n + "_slider"; u.OptionStateToSet = OptionStates.sound; u.VolumeChange = v; });
 			Text(sound, "mute_" + n, 300, 100 - 150 * i, "Mute " + n).gameObject.Add<ui_options_setslidertozero>(m => m.slider = s);
 			var icon = Obj(n + "_icon", sound, -300, 100 - 150 * i);
-			icon.Add<UI_options_soundicons>(u => { u.TheBar = icon.AddComponent<tk2dUIProgressBar>(); u.TheBar.Value = 1; u.OnSprite = Obj("on", icon); u.OffSprite = Obj("off", icon); u.EnabledOptionState = OptionStates.sound; });
+			icon.Add<UI_options_soundicons>(u => { u.TheBar = bar.ProgressBar = icon.AddComponent<tk2dUIProgressBar>(); u.OnSprite = Obj("on", icon); u.OffSprite = Obj("off", icon); u.EnabledOptionState = OptionStates.sound; });
 		}
 		var controls = OptionPanel(ui, "controls_panel", OptionStates.controls);
 		foreach (var m in new[] { ControlMethods.tilt, ControlMethods.halves, ControlMethods.buttons })

@@ -87,9 +87,11 @@ public static class LeanTween {
 	}
 
 	private static LTDescr Add(GameObject gameObject, LTDescr.Kind kind, Vector3 to, float time) {
-		// The runner goes with a scene load, so it is made again when gone.
+		// Hidden, the runner outlives scene loads; it is made again when gone (after Engine.Reset).
 		if (runner == null) {
-			runner = new GameObject("~LeanTween").AddComponent<LeanTweenRunner>();
+			GameObject holder = new GameObject("~LeanTween");
+			holder.hideFlags = HideFlags.HideAndDontSave;
+			runner = holder.AddComponent<LeanTweenRunner>();
 		}
 		LTDescr d = new LTDescr { target = gameObject, kind = kind, to = to, time = time };
 		tweens.Add(d);

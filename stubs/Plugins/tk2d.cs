@@ -46,18 +46,21 @@ public class tk2dUIProgressBar : MonoBehaviour {
 public class tk2dUIScrollbar : MonoBehaviour {
 	public event Action<tk2dUIScrollbar> OnScroll;
 	private float _value;
+	// The bar drawn along the slider (the scene links it; the sound icons read it): it shows the value.
+	public tk2dUIProgressBar ProgressBar;
 
 	// Setting the value raises OnScroll with the bar.
 	public float Value {
 		get { return _value; }
 		set {
-			_value = value;
+			SetScrollPercentWithoutEvent(value);
 			if (OnScroll != null) OnScroll(this);
 		}
 	}
 
 	public void SetScrollPercentWithoutEvent(float percent) {
 		_value = percent;
+		if (ProgressBar != null) ProgressBar.Value = percent;
 	}
 }
 

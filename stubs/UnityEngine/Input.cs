@@ -17,7 +17,7 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static Vector3? tap;
-		static bool held, clicked;
+		static bool held, clicked, touch;
 
 		public static Vector3 acceleration;
 		public static Vector3 mousePosition { get; private set; }
@@ -32,7 +32,10 @@ namespace UnityEngine
 		// Driving, for the start program and tests.
 		public static void PressKey(KeyCode key) => pressed.Add(key);
 		public static void SetAxis(string axisName, float value) => axes[axisName] = value;
-		public static void Tap(Vector3 screenPos) => tap = screenPos;
+		// A tap on a touch screen: a touch, and the mouse click the engine makes of it.
+		public static void Tap(Vector3 screenPos) { tap = screenPos; touch = true; }
+		// A mouse click, as on a PC: no touch.
+		public static void Click(Vector3 screenPos) { tap = screenPos; touch = false; }
 
 		internal static void Latch()
 		{
@@ -41,7 +44,7 @@ namespace UnityEngine
 			if (tap is Vector3 p)
 			{
 				mousePosition = p; held = clicked = true; tap = null;
-				touches = new[] { new Touch { phase = TouchPhase.Began, position = p } };
+				touches = touch ? new[] { new Touch { phase = TouchPhase.Began, position = p } } : new Touch[0];
 			}
 			else if (held) { held = false; touches = new Touch[0]; }
 		}

@@ -1,0 +1,42 @@
+// The tests' common ground: a fresh engine, profile and game state for each test, scene 1 built as the start builds it.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+	readonly StringWriter output = new StringWriter();
+	readonly TextWriter console = Console.Out;
+
+	protected GameTest()
+	{
+		Console.SetOut(output);
+		Engine.Reset();
+		File.Delete("playerprefs.prefs");
+		Engine.Reset();
+		StateManager.CurrentGameState = GameStates.none;
+		StateManager.CurrentOptionStates = OptionStates.none;
+		StateManager.CurrentlyPaused = false;
+		StateManager.ShowingAds = false;
+		Scenes.Setup();
+	}
+
+	/// <summary>Loads scene 1, the game, and runs its first frames.</summary>
+	protected void StartGame(float seconds = 0.1f) { Engine.LoadScene(1); Engine.Run(seconds); }
+
+	/// <summary>What the game printed so far (Debug.Log and the stand-ins' lines).</summary>
+	protected string Output => output.ToString();
+
+	protected static void Request(GameStates state, float seconds = 0.1f) { events.RequestGameStateChange(state); Engine.Run(seconds); }
+
+	protected static T Find<T>(string name = null) where T : Component
+	{
+		foreach (var c in UnityEngine.Object.FindObjectsOfType<T>()) if (name == null || c.gameObject.name == name) return c;
+		return null;
+	}
+
+	public void Dispose() { Engine.Reset(); Console.SetOut(console); }
+}
