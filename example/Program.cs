@@ -72,7 +72,7 @@ public static class Program
 	static float Number(string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
 
 	// As tk2d delivers a press: the target method is sent to every component of the object that has it.
-	static void Press(string name, string method)
+	public static void Press(string name, string method)
 	{
 		var comps = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => c.gameObject.name == name).ToList();
 		if (comps.Count == 0) { Console.WriteLine("no live object named " + name); return; }

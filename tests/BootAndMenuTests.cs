@@ -9,10 +9,9 @@ public class BootAndMenuTests : GameTest
 	static profile Profile => profile_manager.PlayerProfile;
 
 	// A tk2d button press as the start program delivers it.
-	static void Press(string name, string method = null) =>
-		typeof(Program).GetMethod("Press", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { name, method });
+	static void Press(string name, string method = null) => Program.Press(name, method);
 
-	static void Tap(float x) { Input.Tap(new Vector3(Screen.width * x, Screen.height * 0.5f, 0)); Engine.Step(); }
+	static void Tap(float x) { Input.Click(new Vector3(Screen.width * x, Screen.height * 0.5f, 0)); Engine.Step(); }
 
 	// A second run of the game: everything goes but the PlayerPrefs file.
 	void NextRun()
@@ -243,7 +242,8 @@ public class BootAndMenuTests : GameTest
 		StartGame();
 		Play();
 		var player = Find<player_controller>();
-		Tap(0.25f); Engine.Run(0.3f);
+		// play_game clears the direction: a left tap from rest starts right, the next one turns left.
+		Tap(0.25f); Engine.Run(0.3f); Tap(0.25f); Engine.Run(0.3f);
 		Assert.Equal(-1, player.ReturnCurrentDirection());
 		Tap(0.75f);
 		Assert.Equal(1, player_controller.NumberOfDashes);

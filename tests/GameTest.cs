@@ -21,6 +21,9 @@ public abstract class GameTest : IDisposable
 		StateManager.CurrentOptionStates = OptionStates.none;
 		StateManager.CurrentlyPaused = false;
 		StateManager.ShowingAds = false;
+		player_controller.IsDead = false;
+		player_hazardimmunity.BadPickupImmunity = 0;
+		screen_gamescore.CurrentScore = 0;
 		Scenes.Setup();
 	}
 
@@ -38,5 +41,5 @@ public abstract class GameTest : IDisposable
 		return null;
 	}
 
-	public void Dispose() { Engine.Reset(); Console.SetOut(console); }
+	public virtual void Dispose() { Engine.Reset(); Console.SetOut(console); }
 }

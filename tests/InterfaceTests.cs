@@ -19,7 +19,7 @@ public class InterfaceTests : GameTest
 	static void Run()
 	{
 		Request(GameStates.prepare_game, 0.5f);
-		Input.Tap(new Vector3(Screen.width * 0.25f, Screen.height * 0.5f, 0));
+		Input.Click(new Vector3(Screen.width * 0.25f, Screen.height * 0.5f, 0));
 		Engine.Run(1f);
 	}
 

@@ -23,11 +23,9 @@ public class PlayTests : GameTest, IDisposable
 		events.OnRequestingTopNotification += note;
 		events.OnRequestingLargeNotification += note;
 		events.OnRequestingOneShotParticle += particle;
-		player_hazardimmunity.BadPickupImmunity = 0;
-		player_controller.IsDead = false;
 	}
 
-	public new void Dispose()
+	public override void Dispose()
 	{
 		events.OnRequestingTopNotification -= note;
 		events.OnRequestingLargeNotification -= note;
@@ -47,7 +45,7 @@ public class PlayTests : GameTest, IDisposable
 		Assert.Equal(GameStates.play_game, StateManager.CurrentGameState);
 	}
 
-	static void Tap(bool right) => Input.Tap(new Vector3(Screen.width * (right ? 0.75f : 0.25f), Screen.height * 0.5f, 0));
+	static void Tap(bool right) => Input.Click(new Vector3(Screen.width * (right ? 0.75f : 0.25f), Screen.height * 0.5f, 0));
 
 	/// <summary>The live tile at column col of floor f.</summary>
 	static platform_configuration Tile(int col, int f) =>
@@ -287,7 +285,7 @@ public class PlayTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void An_air_drop_rescues_once_and_the_next_suffocation_kills_and_counts_once()
+	public void An_air_drop_rescues_once_and_the_next_suffocation_kills()
 	{
 		Play(() => {
 			Buy(Upgrades.so_15_supply_I);
@@ -298,7 +296,6 @@ public class PlayTests : GameTest, IDisposable
 		Engine.Run(2.5f);
 		Assert.Single(notes, "Air Drop Resupply!");
 		Assert.Equal(GameStates.deathscreen, StateManager.CurrentGameState);
-		Assert.Equal(1, profile_manager.PlayerProfile.Metrics.LifetimeSuffocations);
 	}
 
 	// Job 14

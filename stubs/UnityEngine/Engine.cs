@@ -31,6 +31,7 @@ namespace UnityEngine
 			inFrame = building = false; assetDepth = 0;
 			foreach (var g in Live().Where(g => g.transform.p == null).ToArray()) Destroy(g, true);
 			foreach (var g in objects) g.destroyed = true;
+			version++;
 			objects.Clear(); routines.Clear(); doomed.Clear(); scenes.Clear(); resources.Clear();
 			pendingScene = -1; inFrame = building = false; assetDepth = 0; Frame = 0;
 			Time.deltaTime = Time.time = Time.realtimeSinceStartup = 0f; Time.timeScale = 1f;
@@ -91,12 +92,23 @@ namespace UnityEngine
 		internal static void Register(GameObject g)
 		{
 			if (g.isAsset) return;
+			version++;
 			objects.Add(g);
 			built?.Add(g);
 		}
 
 		internal static IEnumerable<GameObject> Live() => objects.Where(g => !g.destroyed);
-		static MonoBehaviour[] Behaviours() => Live().SelectMany(g => g.comps).OfType<MonoBehaviour>().ToArray();
+
+		// The components of active objects, kept until an object is made, changed in activity or parenting, or loses or gains a component.
+		internal static int version;
+		static int cached = -1;
+		static Component[] active;
+		internal static Component[] Active()
+		{
+			if (cached != version) { active = Live().Where(g => g.activeInHierarchy).SelectMany(g => g.comps).ToArray(); cached = version; }
+			return active;
+		}
+		static MonoBehaviour[] Behaviours() => Active().OfType<MonoBehaviour>().ToArray();
 
 		// Changes activity or parenting of g, then calls OnEnable/OnDisable where activeInHierarchy changed.
 		internal static void Hierarchy(GameObject g, Action change)
@@ -104,6 +116,7 @@ namespace UnityEngine
 			var tree = g.Tree().ToArray();
 			var before = tree.Select(x => x.activeInHierarchy).ToArray();
 			change();
+			version++;
 			for (int i = 0; i < tree.Length; i++)
 				if (before[i] != tree[i].activeInHierarchy) { if (before[i]) tree[i].Sleep(); else tree[i].Wake(); }
 		}
@@ -112,6 +125,7 @@ namespace UnityEngine
 		{
 			if (o == null) return;
 			if (!now && inFrame) { doomed.Add(o); return; }
+			version++;
 			if (o is GameObject g)
 			{
 				var tree = g.Tree().ToArray();

@@ -32,7 +32,7 @@ namespace UnityEngine
 			if (value != active) Engine.Hierarchy(this, () => active = value);
 		}
 
-		internal void Attach(Component c) { c.go = this; comps.Add(c); }
+		internal void Attach(Component c) { c.go = this; comps.Add(c); Engine.version++; }
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		Component AddComponent(Type t)

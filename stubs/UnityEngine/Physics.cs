@@ -27,7 +27,7 @@ namespace UnityEngine
 			hitInfo = default;
 			var dir = direction.normalized;
 			float best = maxDistance;
-			foreach (var box in Engine.Live().Where(g => g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0).SelectMany(g => g.comps).OfType<BoxCollider>())
+			foreach (var box in Engine.Active().OfType<BoxCollider>().Where(b => (layerMask & (1 << b.gameObject.layer)) != 0))
 			{
 				Vector3 o = box.transform.InverseTransformPoint(origin), d = box.transform.InverseTransformPoint(origin + dir) - o;
 				Vector3 lo = box.center - box.size * 0.5f, hi = box.center + box.size * 0.5f;
