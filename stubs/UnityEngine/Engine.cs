@@ -37,6 +37,7 @@ namespace UnityEngine
 			Time.deltaTime = Time.time = Time.realtimeSinceStartup = 0f; Time.timeScale = 1f;
 			Input.Reset(); Screen.width = 1280; Screen.height = 720;
 			PlayerPrefs.Reload(); GUI.Labels.Clear();
+			Random.rng = new System.Random(1);
 			Advertisements.Advertisement.NextResult = Advertisements.ShowResult.Finished;
 		}
 

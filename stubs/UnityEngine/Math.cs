@@ -169,7 +169,8 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static readonly System.Random rng = new System.Random();
+		// Engine.Reset (the tests' fresh start) seeds it, so a test plays the same level every time.
+		internal static System.Random rng = new System.Random();
 		public static float value => (float)rng.NextDouble();
 		public static float Range(float min, float max) => min + (max - min) * (float)rng.NextDouble();
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
