@@ -41,7 +41,7 @@ namespace UnityEngine
 		public static void DestroyImmediate(Object o) => Engine.Destroy(o, true);
 
 		public static T[] FindObjectsOfType<T>() where T : Object =>
-			Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.comps).OfType<T>().Where(c => c != null).ToArray();
+			Engine.Active().OfType<T>().Where(c => c != null).ToArray();
 
 		// A copy of the whole tree; references into the original tree are remapped to the copy.
 		static Object Clone(Object original, Vector3? position, Quaternion? rotation)
