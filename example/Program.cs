@@ -12,8 +12,11 @@
 //                        components have (TryToPurchaseUpgrade, PerformButtonAction, SwitchButtonStates, ...)
 //   state S              a state button: welcome, shop, hangar, ships, or any GameStates name (prepare_game,
 //                        prepare_randomgame, play_randomgame, shop_display, ...)
+//   slide NAME X         the 2D Toolkit scrollbar on the live object NAME dragged to X (0..1)
 //   ship NAME            a ship picked in the ship list (the model preview)
 //   show                 the texts on screen (text meshes, OnGUI labels) and the state StateManager holds
+//   look NAME            the live object NAME as an inspector shows it: position, components, children
+//   scene N              load scene N (2 is the level designer's scene: its chunk and cloud take presses)
 //   quit                 stop
 using System;
 using System.Linq;
@@ -40,6 +43,7 @@ public static class Program
 			{
 				if (w[0] == "wait") { Engine.Run(Number(w[1])); continue; }
 				if (w[0] == "show") { Show(); continue; }
+				if (w[0] == "look") { Look(string.Join(" ", w.Skip(1))); continue; }
 				Command(w);
 				Engine.Step();
 				if (w[0] == "key") Input.SetAxis("Horizontal", 0);
@@ -64,6 +68,8 @@ public static class Program
 				string s = a == "welcome" ? "welcome_screen" : a == "shop" ? "shop_real" : a == "hangar" ? "hangar_only" : a == "ships" ? "player_model_select_screen" : a;
 				events.RequestGameStateChange((GameStates)Enum.Parse(typeof(GameStates), s));
 				break;
+			case "slide": (Live(a).GetComponent<tk2dUIScrollbar>() ?? throw new ArgumentException()).Value = Number(w[2]); break;
+			case "scene": Engine.LoadScene(int.Parse(a)); break;
 			case "ship": events.RequestPlayerModelPreview(a); break;
 			default: Console.WriteLine("unknown command: " + w[0]); break;
 		}
@@ -99,6 +105,20 @@ public static class Program
 			if (!string.IsNullOrEmpty(t.text) && t.color.a > 0 && OnScreen(t.transform, ui))
 				Console.WriteLine("  " + t.gameObject.name + ": " + t.text);
 		foreach (string l in GUI.Labels.Where(l => !string.IsNullOrEmpty(l))) Console.WriteLine("  gui: " + l);
+	}
+
+	static GameObject Live(string name) =>
+		UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == name) ?? throw new ArgumentException();
+
+	// An object as the editor's inspector shows it: where it is, what its components are doing, its children.
+	static void Look(string name)
+	{
+		var go = Live(name);
+		Console.WriteLine(name + " at " + go.transform.position);
+		foreach (var c in go.GetComponents<Component>())
+			Console.WriteLine("  " + c.GetType().Name + (c is Behaviour b ? (b.enabled ? " enabled" : " disabled") : "")
+				+ (c is ParticleSystem p ? (p.isPlaying ? " playing" : " stopped") : "") + (c is Renderer r ? " colour " + r.material.color : ""));
+		foreach (Transform t in go.transform) Console.WriteLine("  child " + t.name + (t.gameObject.activeSelf ? "" : " (inactive)") + " at " + t.position);
 	}
 
 	static bool OnScreen(Transform t, tk2dCamera ui)

@@ -1,5 +1,5 @@
-// The game's two scenes, built in code from the game's own components with the values a scene would set:
-// scene 0 the loading screen, scene 1 the game. UI objects sit in the UI camera's units (0..width, 0..height).
+// The game's scenes, built in code from the game's own components with the values a scene would set:
+// scene 0 the loading screen, scene 1 the game, scene 2 the level designer's chunk. UI objects sit in the UI camera's units (0..width, 0..height).
 using System;
 using System.Linq;
 using UnityEngine;
@@ -17,6 +17,7 @@ public static class Scenes
 		Prefabs.Create();
 		Engine.RegisterScene(0, Scene0);
 		Engine.RegisterScene(1, Scene1);
+		Engine.RegisterScene(2, Scene2);
 	}
 
 	public static void Scene0()
@@ -63,12 +64,6 @@ public static class Scenes
 			k.CoinsPrefab = g[0]; k.BigCoinsPrefab = g[1]; k.GoldPrefab = g[2]; k.BigGoldPrefab = g[3]; k.DiamondsPrefab = g[4];
 			k.BigDiamondsPrefab = g[5]; k.PlatinumPrefab = g[6]; k.BigPlatinumPrefab = g[7]; k.AirPrefab = g[8]; k.TurboPickupPrefab = g[9]; });
 		pk.Add<pickup_manager>();
-		Obj("EndlessGenerator").Add<level_endless_generator>(e => {
-			e.MinEmptyTileChance = 0.4f; e.MaxEmptyTileChance = 0.6f; e.DeadlyTileChance = 0.3f; e.DeadlyTurretChance = 0.3f;
-			e.PickupChance = 0.3f; e.CoinToTurboChance = 0.1f; e.TurboPickup = Prefabs.Speed; e.DeatlyTurretPrefab = Prefabs.TurretDeadly;
-			e.PlayerPrefab = Prefabs.PlayerEndless; e.CoinPickup = Prefabs.Coin3;
-			e.TilePrefab = Prefabs.EndMid; e.TilePrefabLeft = Prefabs.EndLeft; e.TilePrefabRight = Prefabs.EndRight;
-			e.GenerationState = GS.prepare_randomgame; e.ActiveState = GS.play_randomgame; });
 		var sfx = new[] { OneShotSFX.OxygenBoom, OneShotSFX.none, OneShotSFX.none, OneShotSFX.SingleBoom };
 		for (int i = 0; i < 4; i++)
 			Obj("Particles_" + (OneShotParticles)i).Add<level_particle_keeper>(k => {
@@ -102,6 +97,27 @@ public static class Scenes
 		Queue<ui_notification_queue_bottom>(ui, Prefabs.Notice, 0.5f, 1.5f, 2);
 		Queue<ui_notification_queue_large>(ui, Prefabs.NoticeLarge, 2.5f, 3, 2);
 		Queue<ui_notification_queue_tutorial>(ui, Prefabs.NoticeTutorial, 0, 5, 1);
+		// After the screens: its ready request comes inside the prepare broadcast, which the screens have heard by then.
+		Obj("EndlessGenerator").Add<level_endless_generator>(e => {
+			e.MinEmptyTileChance = 0.4f; e.MaxEmptyTileChance = 0.6f; e.DeadlyTileChance = 0.3f; e.DeadlyTurretChance = 0.3f;
+			e.PickupChance = 0.3f; e.CoinToTurboChance = 0.1f; e.TurboPickup = Prefabs.Speed; e.DeatlyTurretPrefab = Prefabs.TurretDeadly;
+			e.PlayerPrefab = Prefabs.PlayerEndless; e.CoinPickup = Prefabs.Coin3;
+			e.TilePrefab = Prefabs.EndMid; e.TilePrefabLeft = Prefabs.EndLeft; e.TilePrefabRight = Prefabs.EndRight;
+			e.GenerationState = GS.prepare_randomgame; e.ActiveState = GS.play_randomgame; });
+	}
+
+	// The level designer's scene: a chunk generator on a chunk (pressed as the editor's buttons would: BuildEditorLevel,
+	// PopulateChunk, GhostChunk, ResurrectChunk) and a wide cloud to size (SetHazardSize).
+	public static void Scene2()
+	{
+		Obj("Main Camera", null, 0, 0, -21).Add<Camera>().gameObject.tag = "MainCamera";
+		var chunk = Obj("chunk_editor");
+		chunk.Add<level_chunk_generator>(g => {
+			g.LeftMostPlatforms = new[] { Prefabs.TileLeft }; g.MiddlePlatforms = new[] { Prefabs.TileMid }; g.RightMostPlatforms = new[] { Prefabs.TileRight };
+			g.DefaultTileSize = new Vector3(1, 1.5f, 1); g.PickUps = new[] { Prefabs.Points }; });
+		chunk.Add<level_chunk>(c => c.Floors = 5);
+		var cloud = UnityEngine.Object.Instantiate(Prefabs.Cloud); cloud.name = "editor_cloud";
+		cloud.GetComponent<hazard_v2>().HazardWidth = 7;
 	}
 
 	// In-game display: gold, oxygen, dash and shield lights, overlays, hints and the on-screen control buttons.
@@ -166,8 +182,8 @@ public static class Scenes
 
 		var run = Obj("run_relic", ui, X, Y);
 		run.Add<UI_loadingscreen>(l => {
-			l.RelicBackground = Obj("relic_back", run); l.RelicDisplays = Prefabs.Relics.Select(r => Obj(r.name, run)).ToArray();
-			l.RelicName = Text(run, "relic_name", 0, 100); l.RelicDescription = Text(run, "relic_description", 0, 40);
+			var back = l.RelicBackground = Obj("relic_back", run); l.RelicDisplays = Prefabs.Relics.Select(r => Obj(r.name, back)).ToArray();
+			l.RelicName = Text(back, "relic_name", 0, 100); l.RelicDescription = Text(back, "relic_description", 0, 40);
 			l.PlayButton = Obj("play_button", run); l.PSA = Text(run, "relic_tap", 0, -40, "Find this relic at the bottom. Tap to start").gameObject;
 			l.ResetState = GS.playerappearing; });
 		var endless = Obj("endless_ready", ui, X, Y);

@@ -2,7 +2,6 @@
 // effects, player looks, render helpers, debug overlay, level authoring) and the rules they rest on.
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Assets.Scripts.Game;
 using JALVOTOR.Buffers;
 using JALVOTOR.ImageEffects;
@@ -27,13 +26,7 @@ public class InterfaceTests : GameTest
 
 	static void Die(float seconds = 0.7f) { events.PlayerHitDeath(SourcesOfDeath.DeadlyTile); Engine.Run(seconds); }
 
-	// As tk2d delivers a press: the target method on the components of the live object of that name.
-	static void Press(string name, string method)
-	{
-		foreach (var c in Object.FindObjectsOfType<MonoBehaviour>().Where(c => c.gameObject.name == name))
-			c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(c, null);
-		Engine.Step();
-	}
+	static void Press(string name, string method) { Program.Press(name, method); Engine.Step(); }
 
 	static T[] Children<T>(Component c) where T : Component
 	{
@@ -432,32 +425,29 @@ public class InterfaceTests : GameTest
 	[Fact]
 	public void A_generated_chunk_is_stored_as_data_and_rebuilt_and_a_wide_cloud_gets_one_cloud_per_3_units()
 	{
-		StartGame();
-		var gen = Obj("chunk").Add<level_chunk_generator>(g => {
-			g.LeftMostPlatforms = new[] { Prefabs.TileLeft }; g.MiddlePlatforms = new[] { Prefabs.TileMid }; g.RightMostPlatforms = new[] { Prefabs.TileRight };
-			g.DefaultTileSize = new Vector3(1, 1.5f, 1); g.PickUps = new[] { Prefabs.Points }; });
-		gen.BuildEditorLevel();
-		gen.PopulateChunk();
+		Engine.LoadScene(2);
+		var gen = Find<level_chunk_generator>("chunk_editor");
+		Press("chunk_editor", "BuildEditorLevel");
+		Press("chunk_editor", "PopulateChunk");
 		var built = Children<platform_configuration>(gen);
 		var states = built.Select(t => (int)t.StartState).ToArray();
 		Assert.Equal(80, states.Length);
 		Assert.Contains((int)TileStates.missing, states);
 
-		var chunk = gen.gameObject.Add<level_chunk>(c => c.Floors = 5);
-		chunk.GhostChunk();
+		var chunk = gen.GetComponent<level_chunk>();
+		Press("chunk_editor", "GhostChunk");
 		Assert.Empty(Children<platform_configuration>(gen));
 		Assert.Equal(states, chunk.PlatformStates);
 		Assert.Equal(states.Skip(16).Take(16), chunk.PlatformStatesA[1].Columns);
-		chunk.ResurrectChunk();
+		Press("chunk_editor", "ResurrectChunk");
 		var rebuilt = Children<platform_configuration>(gen);
 		Assert.Equal(states, rebuilt.Select(t => (int)t.StartState));
 		Assert.Equal(built.Select(t => t.name), rebuilt.Select(t => t.name));
 		Assert.Equal(chunk.PlatformPositions, rebuilt.Select(t => t.transform.localPosition));
 
-		var cloud = Object.Instantiate(Prefabs.Cloud).GetComponent<hazard_v2>();
-		cloud.HazardWidth = 7;
-		cloud.SetHazardSize();
-		cloud.SetHazardSize();
+		var cloud = Find<hazard_v2>("editor_cloud");
+		Press("editor_cloud", "SetHazardSize");
+		Press("editor_cloud", "SetHazardSize");
 		Assert.Equal(new[] { 4.5f, 7.5f }, cloud.AdditionalClouds.Select(c => c.transform.localPosition.x));
 		Assert.Equal(3, Children<Renderer>(cloud).Length);
 	}

@@ -46,6 +46,7 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() => comps.OfType<T>().FirstOrDefault(c => !((Component)(object)c).destroyed);
+		public T[] GetComponents<T>() => comps.OfType<T>().Where(c => !((Component)(object)c).destroyed).ToArray();
 
 		public T GetComponentInChildren<T>()
 		{

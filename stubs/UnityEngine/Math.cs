@@ -118,6 +118,7 @@ namespace UnityEngine
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
+		public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
 		public static Color black => new Color(0, 0, 0);
 		public static Color blue => new Color(0, 0, 1);
 		public static Color gray => new Color(0.5f, 0.5f, 0.5f);
