@@ -117,7 +117,7 @@ public static class Program
 		Console.WriteLine(name + " at " + go.transform.position);
 		foreach (var c in go.GetComponents<Component>())
 			Console.WriteLine("  " + c.GetType().Name + (c is Behaviour b ? (b.enabled ? " enabled" : " disabled") : "")
-				+ (c is ParticleSystem p ? (p.isPlaying ? " playing" : " stopped") : "") + (c is Renderer r ? " colour " + r.material.color : ""));
+				+ (c is ParticleSystem p ? (p.isPlaying ? " playing" : " stopped") : "") + (c is Renderer r ? (r.enabled ? " shown" : " hidden") + " colour " + r.material.color : ""));
 		foreach (Transform t in go.transform) Console.WriteLine("  child " + t.name + (t.gameObject.activeSelf ? "" : " (inactive)") + " at " + t.position);
 	}
 

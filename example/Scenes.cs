@@ -43,32 +43,6 @@ public static class Scenes
 		mats.Add<level_grungematerials_keeper>(m => m.SideWallMaterialList = Mats(2));
 		Obj("ModelManager").Add<player_model_manager>(m => m.ModelNames = Prefabs.Ships);
 
-		// The level: generator, streaming, keepers; the spawn point on floor 0's middle.
-		var spawn = Obj("PlayerSpawn", null, 0, 0.2f);
-		spawn.Add<instantiate_player>(i => i.PlayerPrefab = Prefabs.Player);
-		var lg = Obj("LevelGenerator"); lg.tag = "Level_Generator";
-		lg.Add<level_generator_controller>(c => c.Instantiator = spawn);
-		lg.Add<level_generator>(g => {
-			g.TrainingChunk = Prefabs.Training; g.DefaultTileSize = new Vector3(1, 1.5f, 1); g.DefaultHazard = Prefabs.Cloud;
-			g.LevelHazards = new[] { Prefabs.TurretToxic, Prefabs.TurretDeadly, Prefabs.Mine, Prefabs.Gas };
-			g.LevelPickups = new Pickups { PointsPickup = Prefabs.Points, AirPickup = Prefabs.Air, SpeedPickup = Prefabs.Speed }; });
-		lg.Add<level_gameplay_gen>();
-		lg.Add<level_tile_keeper>(k => { k.LeftTilePrefab = Prefabs.TileLeft; k.MidTilePrefab = Prefabs.TileMid; k.RightTilePrefab = Prefabs.TileRight; k.DesignedChunks = Prefabs.Chunks; });
-		lg.Add<level_relic_keeper>(k => k.FinalRelics = Prefabs.Relics);
-		lg.Add<level_prop_keeper>(k => k.PropPrefabs = Prefabs.Props);
-		lg.Add<level_mine_keeper>(k => k.MinePrefab = Prefabs.Mine);
-		lg.Add<level_pickup_masterbob>();
-		var pk = Obj("PickupsKeeper");
-		pk.Add<level_pickups_keeper>(k => {
-			var g = Prefabs.Graphics;
-			k.CoinsPrefab = g[0]; k.BigCoinsPrefab = g[1]; k.GoldPrefab = g[2]; k.BigGoldPrefab = g[3]; k.DiamondsPrefab = g[4];
-			k.BigDiamondsPrefab = g[5]; k.PlatinumPrefab = g[6]; k.BigPlatinumPrefab = g[7]; k.AirPrefab = g[8]; k.TurboPickupPrefab = g[9]; });
-		pk.Add<pickup_manager>();
-		var sfx = new[] { OneShotSFX.OxygenBoom, OneShotSFX.none, OneShotSFX.none, OneShotSFX.SingleBoom };
-		for (int i = 0; i < 4; i++)
-			Obj("Particles_" + (OneShotParticles)i).Add<level_particle_keeper>(k => {
-				k.ParticlePoolType = (OneShotParticles)i; k.ParticlePrefab = Prefabs.Particles[i]; k.ParticleDuration = 1; k.ParticlePoolStartSize = 4; k.SoundEffect = sfx[i]; });
-
 		// The camera and its effects.
 		var cam = Obj("Main Camera", null, 0, 0, -21); cam.tag = "MainCamera";
 		cam.Add<Camera>(); cam.Add<TweenEngine>(); cam.Add<Camera_resetonplayerdeath>();
@@ -97,7 +71,33 @@ public static class Scenes
 		Queue<ui_notification_queue_bottom>(ui, Prefabs.Notice, 0.5f, 1.5f, 2);
 		Queue<ui_notification_queue_large>(ui, Prefabs.NoticeLarge, 2.5f, 3, 2);
 		Queue<ui_notification_queue_tutorial>(ui, Prefabs.NoticeTutorial, 0, 5, 1);
-		// After the screens: its ready request comes inside the prepare broadcast, which the screens have heard by then.
+		// The level, after the screens: its state requests come inside a state's broadcast, which the screens have
+		// heard by then. Generator, streaming, keepers; the spawn point on floor 0's middle.
+		var spawn = Obj("PlayerSpawn", null, 0, 0.2f);
+		spawn.Add<instantiate_player>(i => i.PlayerPrefab = Prefabs.Player);
+		var lg = Obj("LevelGenerator"); lg.tag = "Level_Generator";
+		lg.Add<level_generator_controller>(c => c.Instantiator = spawn);
+		lg.Add<level_generator>(g => {
+			g.TrainingChunk = Prefabs.Training; g.DefaultTileSize = new Vector3(1, 1.5f, 1); g.DefaultHazard = Prefabs.Cloud;
+			g.LevelHazards = new[] { Prefabs.TurretToxic, Prefabs.TurretDeadly, Prefabs.Mine, Prefabs.Gas };
+			g.LevelPickups = new Pickups { PointsPickup = Prefabs.Points, AirPickup = Prefabs.Air, SpeedPickup = Prefabs.Speed }; });
+		lg.Add<level_gameplay_gen>();
+		lg.Add<level_tile_keeper>(k => { k.LeftTilePrefab = Prefabs.TileLeft; k.MidTilePrefab = Prefabs.TileMid; k.RightTilePrefab = Prefabs.TileRight; k.DesignedChunks = Prefabs.Chunks; });
+		lg.Add<level_relic_keeper>(k => k.FinalRelics = Prefabs.Relics);
+		lg.Add<level_prop_keeper>(k => k.PropPrefabs = Prefabs.Props);
+		lg.Add<level_mine_keeper>(k => k.MinePrefab = Prefabs.Mine);
+		lg.Add<level_pickup_masterbob>();
+		var pk = Obj("PickupsKeeper");
+		pk.Add<level_pickups_keeper>(k => {
+			var g = Prefabs.Graphics;
+			k.CoinsPrefab = g[0]; k.BigCoinsPrefab = g[1]; k.GoldPrefab = g[2]; k.BigGoldPrefab = g[3]; k.DiamondsPrefab = g[4];
+			k.BigDiamondsPrefab = g[5]; k.PlatinumPrefab = g[6]; k.BigPlatinumPrefab = g[7]; k.AirPrefab = g[8]; k.TurboPickupPrefab = g[9]; });
+		pk.Add<pickup_manager>();
+		var sfx = new[] { OneShotSFX.OxygenBoom, OneShotSFX.none, OneShotSFX.none, OneShotSFX.SingleBoom };
+		for (int i = 0; i < 4; i++)
+			Obj("Particles_" + (OneShotParticles)i).Add<level_particle_keeper>(k => {
+				k.ParticlePoolType = (OneShotParticles)i; k.ParticlePrefab = Prefabs.Particles[i]; k.ParticleDuration = 1; k.ParticlePoolStartSize = 4; k.SoundEffect = sfx[i]; });
+
 		Obj("EndlessGenerator").Add<level_endless_generator>(e => {
 			e.MinEmptyTileChance = 0.4f; e.MaxEmptyTileChance = 0.6f; e.DeadlyTileChance = 0.3f; e.DeadlyTurretChance = 0.3f;
 			e.PickupChance = 0.3f; e.CoinToTurboChance = 0.1f; e.TurboPickup = Prefabs.Speed; e.DeatlyTurretPrefab = Prefabs.TurretDeadly;
@@ -274,6 +274,8 @@ public static class Scenes
 		var p = Obj(name, ui, X, Y);
 		Mover(p, UIAnimMovePositions.up, UIAnimMovePositions.up);
 		p.Add<UIAnim_OnOptionState>(o => { o.OnOptionStates = new[] { state }; o.StayOnOptionStates = new[] { state }; });
+		// Closing from within the option: a request for none, which also ends the options button's pause.
+		Text(p, name + "_close", 0, -300, "Close").gameObject.Add<button_requestOptionsStateChange>(r => r.RequestedState = OptionStates.none);
 		return p;
 	}
 
