@@ -74,6 +74,8 @@ public class BootAndMenuTests : GameTest
 		Assert.True(StateManager.CurrentlyPaused);
 		Input.PressKey(KeyCode.P); Engine.Step();
 		Assert.False(StateManager.CurrentlyPaused);
+		Press("options_button"); Press("options_controls"); Press("controls_panel_close");
+		Assert.False(StateManager.CurrentlyPaused);
 	}
 
 	[Fact]
@@ -229,11 +231,14 @@ public class BootAndMenuTests : GameTest
 		Assert.Equal(Find<instantiate_player>().transform.position, player.transform.position);
 		Assert.Equal(GameStates.playerappearing, StateManager.CurrentGameState);
 		Assert.Equal(300, Find<Transform>("hint_halves").localPosition.y, 1);
+		Assert.Equal(level_relic_keeper.FinalRelicInfo.Name, Find<tk2dTextMesh>("relic_name").text);
+		Assert.NotNull(Find<tk2dTextMesh>("relic_tap"));
 		Tap(0.25f);
 		Assert.Equal(GameStates.moveCameraToPlayer, StateManager.CurrentGameState);
 		Engine.Run(1f);
 		Assert.Equal(GameStates.play_game, StateManager.CurrentGameState);
 		Assert.NotEqual(300, Find<Transform>("hint_halves").localPosition.y, 1);
+		Assert.Null(Find<tk2dTextMesh>("relic_tap"));
 	}
 
 	[Fact]

@@ -360,6 +360,7 @@ public class PlayTests : GameTest, IDisposable
 		Find<level_endless_generator>().DeadlyTileChance = 1;
 		Request(GameStates.prepare_randomgame);
 		Assert.Equal(GameStates.randomgame_ready, StateManager.CurrentGameState);
+		Assert.NotNull(Find<tk2dTextMesh>("endless_play"));
 		Assert.Equal(16 * 20, Endless.Length);
 		Assert.NotEmpty(Object.FindObjectsOfType<pickup_points_3>());
 		Request(GameStates.play_randomgame);
