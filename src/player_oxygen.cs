@@ -171,8 +171,9 @@ public class player_oxygen : MonoBehaviour
 
     private void CheckOxygen()
     {
-        // PlayerRanOutOfAir fires every call while oxygen stays below zero, not just once.
-        if(_currentOxygen< 0f)
+        // PlayerRanOutOfAir fires while oxygen is below zero and the player is not already dying, so a cloud still
+        // draining the tank during the death animation does not raise it again.
+        if(_currentOxygen< 0f && !player_controller.IsDead)
         {
             events.PlayerRanOutOfAir();
             SetChoke(true);

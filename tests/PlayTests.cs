@@ -282,6 +282,8 @@ public class PlayTests : GameTest, IDisposable
 		Place(Prefabs.Cloud, X - 1, 0).GetComponent<hazard_v2>().OxygenDrain = 30;
 		Engine.Run(1f);
 		Assert.Equal(GameStates.deathscreen, StateManager.CurrentGameState);
+		Assert.Equal(1, profile_manager.PlayerProfile.Metrics.LifetimeSuffocations);
+		Assert.Equal(3, GoogleAnalytics.Client.SentHits.Count(h => h.EventAction == "died"));
 	}
 
 	[Fact]
