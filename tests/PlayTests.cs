@@ -279,11 +279,12 @@ public class PlayTests : GameTest, IDisposable
 		level_generator.CurrentLevelPickups.Add(air);
 		Engine.Run(1f);
 		Assert.InRange(Oxygen, clouded + 4f / 12 - 0.02f, clouded + 4f / 12 + 0.02f); // +5, then 1 s at 1
+		int hits = GoogleAnalytics.Client.SentHits.Count;
 		Place(Prefabs.Cloud, X - 1, 0).GetComponent<hazard_v2>().OxygenDrain = 30;
 		Engine.Run(1f);
 		Assert.Equal(GameStates.deathscreen, StateManager.CurrentGameState);
 		Assert.Equal(1, profile_manager.PlayerProfile.Metrics.LifetimeSuffocations);
-		Assert.Equal(3, GoogleAnalytics.Client.SentHits.Count(h => h.EventAction == "died"));
+		Assert.Equal(3, GoogleAnalytics.Client.SentHits.Skip(hits).Count(h => h.EventAction == "died"));
 	}
 
 	[Fact]
