@@ -105,6 +105,7 @@ public class player_controller : MonoBehaviour {
         PlayerTransform = transform;
         PlayerPosition = PlayerTransform.position;
         PlayerPositionAdjusted = PlayerPosition + DefaultPlayerOffset;
+        CurrentPlayerFloor = MasterUtilities.PositionToFloor(PlayerPosition);
         PlayerCumulativeMovement = Vector3.zero;
         RollDuration = 0f;
         NumberOfDashes = 0;

@@ -113,6 +113,13 @@ public class PlayTests : GameTest, IDisposable
 		Assert.Equal(dashPowerI, X > 2.2f);
 	}
 
+	[Fact]
+	public void A_run_after_a_death_on_the_streaming_floor_starts_on_its_first_floors()
+	{
+		Play(() => player_controller.CurrentPlayerFloor = 30); // where the last run's ball died
+		Assert.True(Tile(8, 0).gameObject.activeSelf);
+	}
+
 	// Job 11
 	[Fact]
 	public void Pickups_in_the_balls_way_give_speed_anti_gravity_immunity_oxygen_and_a_colour_gem_and_a_killer_kills()
