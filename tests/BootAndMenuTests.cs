@@ -113,7 +113,7 @@ public class BootAndMenuTests : GameTest
 	public void Buying_an_affordable_upgrade_takes_its_price_and_advances_the_tier_until_sold_out()
 	{
 		StartGame();
-		Profile.Metrics.AddCurrentGold(2100);
+		Profile.Metrics.AddCurrentGold(2000);
 		Request(GameStates.hangar_only);
 		var recycling = Find<Transform>("upgrade_recycling").GetComponent<button_buyUpgrades>();
 		var magnet = Find<Transform>("upgrade_magnet").GetComponent<button_buyUpgrades>();
@@ -122,7 +122,7 @@ public class BootAndMenuTests : GameTest
 		Assert.True(Find<Transform>("hangar_coin").GetComponent<Renderer>().enabled);
 
 		Press("upgrade_recycling"); Engine.Step();
-		Assert.Equal(1600, Profile.Metrics.CurrentGold);
+		Assert.Equal(1500, Profile.Metrics.CurrentGold);
 		Assert.Equal("Air Recycling II", recycling.BuyButton.text);
 		Assert.Equal("1500G", recycling.Price.text);
 		Assert.Equal(0.9f, Profile.Stats.RequestMultiplier(UpgradeProperties.oxygen_consumption_multiplier), 3);
@@ -130,12 +130,12 @@ public class BootAndMenuTests : GameTest
 
 		Press("upgrade_recycling"); Engine.Step();
 		Press("upgrade_recycling"); Engine.Step();
-		Assert.Equal(100, Profile.Metrics.CurrentGold);
+		Assert.Equal(0, Profile.Metrics.CurrentGold); // the last tier bought with exactly its price
 		Assert.True(recycling.NoMoreBackGround.activeSelf);
 		Assert.False(recycling.NormalBackground.activeSelf);
 		Assert.True(magnet.CantAffordBackground.activeSelf);
 		Press("upgrade_magnet"); Engine.Step();
-		Assert.Equal(100, Profile.Metrics.CurrentGold);
+		Assert.Equal(0, Profile.Metrics.CurrentGold);
 		Assert.False(Profile.Stats.HasPurchasedUpgrade(Upgrades.so_08_magnet_I));
 
 		Press("hangar_back"); Engine.Step();
