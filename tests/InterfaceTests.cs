@@ -213,6 +213,15 @@ public class InterfaceTests : GameTest
 		Assert.Equal(new[] { "died_endless Time", "died_endless Score" }, hits.Skip(n).Select(h => h.EventAction + " " + h.EventLabel));
 	}
 
+	// A relic three floors below the ball and to its right, in the level's relic list, and one frame for the radar.
+	static void RelicBelowThePlayer()
+	{
+		var relic = Object.Instantiate(Prefabs.Relics[0]).GetComponent<pickup_relic>();
+		relic.transform.position = player_controller.PlayerPosition + new Vector3(4, -4.5f, 0);
+		level_generator.RelicsInLevel.Add(relic);
+		Engine.Step();
+	}
+
 	// Job 23
 	[Fact]
 	public void The_radar_shows_the_final_relic_and_once_bought_the_nearest_relic_and_pickup()
@@ -222,10 +231,7 @@ public class InterfaceTests : GameTest
 		profile_manager.PlayerProfile.Stats.PurchaseUpgrade(Upgrades.so_26_radar_I);
 		profile_manager.PlayerProfile.Stats.PurchaseUpgrade(Upgrades.so_28_radar_III);
 		Run();
-		var relic = Object.Instantiate(Prefabs.Relics[0]).GetComponent<pickup_relic>();
-		relic.transform.position = player_controller.PlayerPosition + new Vector3(4, -4.5f, 0);
-		level_generator.RelicsInLevel.Add(relic);
-		Engine.Step();
+		RelicBelowThePlayer();
 		Assert.NotNull(Find<Renderer>("blip_final(Clone)"));
 		Assert.NotNull(Find<Renderer>("blip_relic(Clone)"));
 		Assert.NotNull(Find<Renderer>("blip_point(Clone)"));
@@ -235,10 +241,7 @@ public class InterfaceTests : GameTest
 	public void Without_a_radar_upgrade_only_the_final_relic_blip_exists()
 	{
 		Play();
-		var relic = Object.Instantiate(Prefabs.Relics[0]).GetComponent<pickup_relic>();
-		relic.transform.position = player_controller.PlayerPosition + new Vector3(4, -4.5f, 0);
-		level_generator.RelicsInLevel.Add(relic);
-		Engine.Step();
+		RelicBelowThePlayer();
 		Assert.NotNull(Find<Renderer>("blip_final(Clone)"));
 		Assert.Null(Find<Renderer>("blip_relic(Clone)"));
 		Assert.Null(Find<Renderer>("blip_point(Clone)"));
