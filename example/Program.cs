@@ -80,12 +80,9 @@ public static class Program
 	// As tk2d delivers a press: the target method is sent to every component of the object that has it.
 	public static void Press(string name, string method)
 	{
-		var comps = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => c.gameObject.name == name).ToList();
-		if (comps.Count == 0) { Console.WriteLine("no live object named " + name); return; }
 		const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-		var go = comps[0].gameObject;
 		bool sent = false;
-		foreach (var c in comps.Where(c => c.gameObject == go))
+		foreach (var c in Live(name).GetComponents<MonoBehaviour>())
 		{
 			var m = method != null ? c.GetType().GetMethod(method, all, null, Type.EmptyTypes, null)
 				: ButtonMethods.Select(n => c.GetType().GetMethod(n, all, null, Type.EmptyTypes, null)).FirstOrDefault(x => x != null);
@@ -107,6 +104,7 @@ public static class Program
 		foreach (string l in GUI.Labels.Where(l => !string.IsNullOrEmpty(l))) Console.WriteLine("  gui: " + l);
 	}
 
+	// The first live object of that name; a name with none is a bad command.
 	static GameObject Live(string name) =>
 		UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == name) ?? throw new ArgumentException();
 
