@@ -59,9 +59,9 @@ public static class Program
 		{
 			case "key":
 				if (a == "left" || a == "right") Input.SetAxis("Horizontal", a == "left" ? -1 : 1);
-				else Input.PressKey(a == "space" ? KeyCode.Space : a == "p" ? KeyCode.P : KeyCode.Keypad0);
+				else Input.PressKey(a == "space" ? KeyCode.Space : a == "p" ? KeyCode.P : a == "keypad0" ? KeyCode.Keypad0 : throw new ArgumentException());
 				break;
-			case "tap": Input.Click(new Vector3(Screen.width * (a == "left" ? 0.25f : 0.75f), Screen.height * 0.5f, 0)); break;
+			case "tap": Input.Click(new Vector3(Screen.width * (a == "left" ? 0.25f : a == "right" ? 0.75f : throw new ArgumentException()), Screen.height * 0.5f, 0)); break;
 			case "tilt": Input.acceleration = new Vector3(Number(a), 0, 0); break;
 			case "press": Press(a, w.Length > 2 ? w[2] : null); break;
 			case "state":
@@ -70,14 +70,15 @@ public static class Program
 				break;
 			case "slide": (Live(a).GetComponent<tk2dUIScrollbar>() ?? throw new ArgumentException()).Value = Number(w[2]); break;
 			case "scene": Engine.LoadScene(int.Parse(a)); break;
-			case "ship": events.RequestPlayerModelPreview(a); break;
+			case "ship": events.RequestPlayerModelPreview(player_model_manager.AvailableModelsNames.Contains(a) ? a : throw new ArgumentException()); break;
 			default: Console.WriteLine("unknown command: " + w[0]); break;
 		}
 	}
 
 	static float Number(string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
 
-	// As tk2d delivers a press: the target method is sent to every component of the object that has it.
+	// As tk2d delivers a press: the target method is sent to every component of the object that has it; a method that
+	// throws is reported, as the engine reports any other script call, and the start goes on.
 	public static void Press(string name, string method)
 	{
 		const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -86,7 +87,10 @@ public static class Program
 		{
 			var m = method != null ? c.GetType().GetMethod(method, all, null, Type.EmptyTypes, null)
 				: ButtonMethods.Select(n => c.GetType().GetMethod(n, all, null, Type.EmptyTypes, null)).FirstOrDefault(x => x != null);
-			if (m != null) { m.Invoke(c, null); sent = true; }
+			if (m == null) continue;
+			sent = true;
+			try { m.Invoke(c, null); }
+			catch (TargetInvocationException e) { Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " (in " + c.GetType().Name + "." + m.Name + ")"); }
 		}
 		if (!sent) Console.WriteLine(name + " has no button method " + method);
 	}

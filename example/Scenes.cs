@@ -39,7 +39,7 @@ public static class Scenes
 		Obj("AudioClips").Add<AudioClips>();
 		var mats = Obj("Materials");
 		mats.Add<manager_materials>(m => m.ColourList = new[] { Color.white, Color.red, Color.green, Color.blue });
-		mats.Add<level_back_materialManager>(m => { m.BackMaterialList = Mats(3); m.BackMaterialList2 = Mats(3); m.BackMaterialList3 = Mats(3); });
+		BackMaterials(mats);
 		mats.Add<level_grungematerials_keeper>(m => m.SideWallMaterialList = Mats(2));
 		Obj("ModelManager").Add<player_model_manager>(m => m.ModelNames = Prefabs.Ships);
 
@@ -111,6 +111,7 @@ public static class Scenes
 	public static void Scene2()
 	{
 		Obj("Main Camera", null, 0, 0, -21).Add<Camera>().gameObject.tag = "MainCamera";
+		BackMaterials(Obj("Materials"));
 		var chunk = Obj("chunk_editor");
 		chunk.Add<level_chunk_generator>(g => {
 			g.LeftMostPlatforms = new[] { Prefabs.TileLeft }; g.MiddlePlatforms = new[] { Prefabs.TileMid }; g.RightMostPlatforms = new[] { Prefabs.TileRight };
@@ -119,6 +120,10 @@ public static class Scenes
 		var cloud = UnityEngine.Object.Instantiate(Prefabs.Cloud); cloud.name = "editor_cloud";
 		cloud.GetComponent<hazard_v2>().HazardWidth = 7;
 	}
+
+	// The tiles' background materials, read by every tile's platform_back_selector.
+	static void BackMaterials(GameObject mats) =>
+		mats.Add<level_back_materialManager>(m => { m.BackMaterialList = Mats(3); m.BackMaterialList2 = Mats(3); m.BackMaterialList3 = Mats(3); });
 
 	// In-game display: gold, oxygen, dash and shield lights, overlays, hints and the on-screen control buttons.
 	static void Hud(GameObject ui, tk2dCamera uicam)

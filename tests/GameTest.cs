@@ -1,4 +1,4 @@
-// The tests' common ground: a fresh engine, profile and game state for each test, scene 1 built as the start builds it.
+// The tests' common ground: a fresh engine, profile and game state for each test, statics as a fresh start has them, scene 1 built as the start builds it.
 using System;
 using System.IO;
 using UnityEngine;
@@ -21,6 +21,7 @@ public abstract class GameTest : IDisposable
 		StateManager.CurrentOptionStates = OptionStates.none;
 		StateManager.CurrentlyPaused = false;
 		StateManager.ShowingAds = false;
+		level_back_materialManager.BackMaterials = level_back_materialManager.BackMaterials2 = level_back_materialManager.BackMaterials3 = null;
 		player_controller.IsDead = false;
 		player_hazardimmunity.BadPickupImmunity = 0;
 		screen_gamescore.CurrentScore = 0;
