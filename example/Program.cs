@@ -90,7 +90,7 @@ public static class Program
 			if (m == null) continue;
 			sent = true;
 			try { m.Invoke(c, null); }
-			catch (TargetInvocationException e) { Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " (in " + c.GetType().Name + "." + m.Name + ")"); }
+			catch (TargetInvocationException e) { Engine.Report(e.InnerException, c.GetType().Name + "." + m.Name); }
 		}
 		if (!sent) Console.WriteLine(name + " has no button method " + method);
 	}

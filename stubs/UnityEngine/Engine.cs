@@ -160,7 +160,8 @@ namespace UnityEngine
 			catch (TargetInvocationException e) { Report(e.InnerException, t.Name + "." + method); }
 		}
 
-		static void Report(Exception e, string where) =>
+		/// <summary>Reports an exception a script call threw, with where it happened; the caller goes on.</summary>
+		public static void Report(Exception e, string where) =>
 			Debug.LogError(e.GetType().Name + ": " + e.Message + " (in " + where + ")" + (e.StackTrace?.Split('\n').FirstOrDefault()?.TrimEnd() ?? ""));
 
 		internal static void Advance(Routine r)
