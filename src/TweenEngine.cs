@@ -93,7 +93,7 @@ public class TweenEngine : MonoBehaviour
 				uiTime = t;
 			}
 			else{
-				dt = tweenVelocity * Time.deltaTime * Time.timeScale;
+				dt = tweenVelocity * Time.deltaTime;
 			}
 			
 			deltaT += dt;
@@ -181,7 +181,7 @@ public class TweenEngine : MonoBehaviour
 		
 		private Vector3 processCubicTween()
 		{			
-			return CosLerp(startPosition, targetPosition, deltaT);
+			return CubicLerp(startPosition, targetPosition, deltaT);
 		}        
 		
 		private Vector3 processOutExpoTween()
@@ -292,6 +292,14 @@ public class TweenEngine : MonoBehaviour
 		return new Vector3(CosLerp(a.x, b.x, t), CosLerp(a.y, b.y, t), CosLerp(a.z, b.z, t));
 	}
 	
+	private static Vector3 CubicLerp(Vector3 a, Vector3 b, float t)
+	{
+		// Eases in and out along a cubic: t=0.25 gives 0.0625, and t=0.5 gives 0.5.
+		float t2 = t < 0.5f ? 4 * t * t * t : 1 - Mathf.Pow(2 - 2 * t, 3) * 0.5f;
+		
+		return Vector3.Lerp(a, b, t2);
+	}
+	
 	private static Vector3 EulerAngleLerp(Vector3 a, Vector3 b, float t)
 	{
 		return new Vector3(Mathf.LerpAngle(a.x, b.x, t),Mathf.LerpAngle(a.y, b.y, t), Mathf.LerpAngle(a.z, b.z, t));
@@ -329,9 +337,9 @@ public class TweenEngine : MonoBehaviour
 			
 		case TweenType.Rotate:
 			if(relative)
-				return obj.transform.eulerAngles;
+				return obj.transform.localEulerAngles;
 			
-			return obj.transform.localEulerAngles;
+			return obj.transform.eulerAngles;
 		}
 		
 		// Unknown tween types start from zero.
@@ -365,9 +373,9 @@ public class TweenEngine : MonoBehaviour
 		case TweenType.Rotate:
 			// Rotate Tween
 			if(relative)
-				obj.transform.eulerAngles = newValue;
-			else
 				obj.transform.localEulerAngles = newValue;
+			else
+				obj.transform.eulerAngles = newValue;
 			break;
 		}
 	}
@@ -384,12 +392,12 @@ public class TweenEngine : MonoBehaviour
 	
 	void Update () 
 	{
-		int count = tweens.Count;
-		// Runs backwards for the same reason as StopTweensFor. Tweens added by callbacks land past
-		// the start index and first run next frame.
-		for(int i = count - 1; i >= 0; i--){
-			if(tweens[i].RunUpdate())
-				tweens.RemoveAt(i);
+		_Tween[] running = tweens.ToArray();
+		// Runs over a copy, backwards, so callbacks may add or stop tweens. Tweens added by
+		// callbacks first run next frame; tweens stopped by a callback no longer run.
+		for(int i = running.Length - 1; i >= 0; i--){
+			if(tweens.Contains(running[i]) && running[i].RunUpdate())
+				tweens.Remove(running[i]);
 		}
 	}
 }

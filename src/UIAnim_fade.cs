@@ -36,7 +36,8 @@ public class UIAnim_fade : MonoBehaviour {
 		newcol.a=0;
         
         // The rate is the inverse of the time. 0.5 seconds gives 2 per second, so the timer
-        // reaches 1 after half a second.
+        // reaches 1 after half a second. A new fade replaces one still running.
+        StopAllCoroutines();
         StartCoroutine(FadeSprite(sprite, newcol, origCol, 1.0f / FadeInTime));
 	}
 
@@ -50,6 +51,7 @@ public class UIAnim_fade : MonoBehaviour {
 		
 		newcol.a=0;
 
+		StopAllCoroutines();
 		StartCoroutine(FadeSprite(sprite, origCol, newcol, 1.0f / FadeOutTime));
 	}
 

@@ -45,7 +45,10 @@ public class UIButton_basic : MonoBehaviour {
 
         // Start disabled so that SetButtonActivationState can later raise the button to unpressed.
         SetButtonState(ButtonStates.disabled);
+    }
 
+    void OnEnable()
+    {
     events.OnGameStateChanging += EventsOnOnGameStateChanging;
         events.OnChangingControls += EventsOnOnChangingControls;
     }
@@ -187,7 +190,7 @@ public class UIButton_basic : MonoBehaviour {
 
 
         }
-        else
+        else if (!Input.GetMouseButton(0))
         {
             if (ButtonState==ButtonStates.pressed)
             {

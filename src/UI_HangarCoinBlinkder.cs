@@ -74,8 +74,8 @@ public class UI_HangarCoinBlinkder : MonoBehaviour
 			if (profile_manager.PlayerProfile.Stats.HasPurchasedUpgrade((Upgrades)upgradasaurus.ID))
 				continue; 
 			
-			// Gold must exceed the cost; exactly enough doesn't count.
-			if (profile_manager.PlayerProfile.Metrics.CurrentGold > upgradasaurus.GoldCost)
+			// Exactly enough gold counts, as when buying.
+			if (profile_manager.PlayerProfile.Metrics.CurrentGold >= upgradasaurus.GoldCost)
 			{
 				//can afford to buy something
 				returnBool = true; 

@@ -15,6 +15,11 @@ public class UI_optionbuttonselector : MonoBehaviour {
         events.OnOptionStateChanging += EventsOnOnOptionStateChanging;
     }
 
+    private void OnDisable()
+    {
+        events.OnOptionStateChanging -= EventsOnOnOptionStateChanging;
+    }
+
     private void EventsOnOnOptionStateChanging(OptionStates stateUpdate)
     {
         if(ActiveOptionState == stateUpdate)

@@ -56,8 +56,8 @@ public class hint_controlsreminder : MonoBehaviour {
 			if (Input.GetMouseButtonDown(0)){
 				duuud.MoveOut();
 				events.RequestGameStateChange(GameStates.moveCameraToPlayer);
-		
-			
+				// A tap's touch also makes this mouse press, so the touches are not read again.
+				return;
 			}
 
 			// Break stops several touches in one frame from requesting the change again.

@@ -119,9 +119,8 @@ public class screen_deathscreen : MonoBehaviour
             if (profile_manager.PlayerProfile.Stats.HasPurchasedUpgrade((Upgrades)item.ID))
                 continue;
 
-            // Strictly greater, so gold exactly equal to a price does not bring in the shop
-            // button.
-            if (profile_manager.PlayerProfile.Metrics.CurrentGold > item.GoldCost)
+            // Gold equal to a price is enough, as when buying.
+            if (profile_manager.PlayerProfile.Metrics.CurrentGold >= item.GoldCost)
             {
                 _can = true;
             }

@@ -54,9 +54,8 @@ public class screen_deathscreen_endless : MonoBehaviour
 
         RoundGold.text = screen_gamescore.CurrentScore.ToString();
         RescueTime.text = player_controller.RollDuration.ToString("#.##") + "s";
-        // Fallen distance is divided by 1.5 and floored, so a y of 31 shows as 20. A result of 0
-        // prints as empty text under "#.##".
-        MetresFallen.text = Mathf.FloorToInt((player_controller.PlayerCumulativeMovement.y / 1.5f)).ToString("#.##");
+        // Fallen distance is divided by 1.5 and floored, so a y of 31 shows as 20, and below 1.5 as 0.
+        MetresFallen.text = Mathf.FloorToInt((player_controller.PlayerCumulativeMovement.y / 1.5f)).ToString();
         MetresRolled.text = player_controller.PlayerCumulativeMovement.x.ToString("#.##");
         TimesDashed.text = player_controller.NumberOfDashes.ToString();
     }
@@ -93,8 +92,8 @@ public class screen_deathscreen_endless : MonoBehaviour
             if (profile_manager.PlayerProfile.Stats.HasPurchasedUpgrade((Upgrades)item.ID))
                 continue;
 
-            // Strictly greater than the price; upgrades already bought are skipped.
-            if (profile_manager.PlayerProfile.Metrics.CurrentGold > item.GoldCost)
+            // Gold equal to a price is enough, as when buying; upgrades already bought are skipped.
+            if (profile_manager.PlayerProfile.Metrics.CurrentGold >= item.GoldCost)
             {
                 _can = true;
             }

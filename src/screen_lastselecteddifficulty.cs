@@ -26,8 +26,6 @@ public class screen_lastselecteddifficulty : MonoBehaviour
     private void EventsOnOnSelectingDifficultyLevel(int selectedLevel)
     {
         PlayerPrefs.SetInt("LastSelectedDifficulty", selectedLevel);
-        // Each selection starts another coroutine without stopping earlier ones, so overlapping
-        // scrolls can run together.
         SetScroller();
     }
 
@@ -52,7 +50,8 @@ public class screen_lastselecteddifficulty : MonoBehaviour
     private void SetScroller()
     {
         // Stored level is 1-based, so 1 maps to LevelValues[0]. A saved value of 0 or one above
-        // LevelValues.Length throws IndexOutOfRangeException.
+        // LevelValues.Length throws IndexOutOfRangeException. A new scroll replaces one still running.
+        StopAllCoroutines();
         StartCoroutine(SetScrollerSmoothly(LevelValues[PlayerPrefs.GetInt("LastSelectedDifficulty") - 1], 0.25f));
     }
 
@@ -62,13 +61,13 @@ public class screen_lastselecteddifficulty : MonoBehaviour
         var timer = 0.0f;
         var rate = 1.0f / duration;
         // Timer runs from 0 to 1 over duration seconds; with 0.25 and 60 fps rate is 4, so about
-        // 15 frames. The loop exits before Lerp reaches 1, so the last position set can stop just
-        // short of endPosition.
+        // 15 frames. The loop exits before Lerp reaches 1, so the end position is set after it.
         while (timer < 1.0f)
         {
             area.SetScrollPercentWithoutEvent(Mathf.Lerp(start, endPosition, timer));
             timer += Time.deltaTime * rate;
             yield return null;
         }
+        area.SetScrollPercentWithoutEvent(endPosition);
     }
 }

@@ -265,6 +265,12 @@ public class BootAndMenuTests : GameTest
 		Input.acceleration = new Vector3(0.1f, 0, 0);
 		Engine.Step();
 		Assert.Equal(1, player.ReturnCurrentDirection());
+
+		// An on-screen button that was switched off and on again still hears the control change.
+		var left = Find<UIButton_basic>("button_left");
+		left.gameObject.SetActive(false); left.gameObject.SetActive(true);
+		Press("control_buttons"); Engine.Step();
+		Assert.Equal(ButtonStates.unpressed, left.ButtonState);
 	}
 
 	// Rules the jobs rest on.

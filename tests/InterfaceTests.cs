@@ -277,9 +277,9 @@ public class InterfaceTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(100, false)]   // gold equal to the cheapest price does not count
-	[InlineData(101, true)]
-	public void The_death_screens_shop_button_comes_in_only_when_gold_exceeds_an_upgrade_price(int gold, bool shown)
+	[InlineData(99, false)]
+	[InlineData(100, true)]   // gold equal to the cheapest price buys it
+	public void The_death_screens_shop_button_comes_in_only_when_gold_covers_an_upgrade_price(int gold, bool shown)
 	{
 		Play();
 		var button = Find<UIAnim_OnState_CheckMoney>("deathscreen_toshop").transform;
@@ -314,10 +314,32 @@ public class InterfaceTests : GameTest
 		Assert.Equal(0f, back.transform.position.x);
 		Assert.InRange(loop.transform.position.x, 0.5f, 1.5f);
 		Assert.Equal(2, resets);
+
+		// RelativeToParent turns a child within its turned parent, as it moves one.
+		GameObject parent = Obj("parent"), child = Obj("child");
+		parent.transform.eulerAngles = new Vector3(0, 0, 90);
+		child.transform.parent = parent.transform;
+		child.transform.localEulerAngles = Vector3.zero;
+		TweenEngine.Tween(TweenType.Rotate, child, new Vector3(0, 0, 40), 1f, flags: TweenFlags.RelativeToParent);
+		Engine.Run(0.5f);
+		Assert.Equal(20f, child.transform.localEulerAngles.z, 0);
 	}
 
 	[Fact]
-	public void TweenEngine_UI_tweens_run_while_game_time_stands_and_untimed_tweens_apply_at_once()
+	public void TweenEngine_a_completion_callback_may_stop_other_tweens()
+	{
+		StartGame();
+		GameObject other = Obj("other"), box = Obj("box");
+		int done = 0;
+		TweenEngine.Tween(TweenType.Move, other, new Vector3(4, 0, 0), 2f);
+		TweenEngine.Tween(TweenType.Move, box, new Vector3(4, 0, 0), 0.5f, finished: () => { done++; TweenEngine.StopTweensFor(other); });
+		Engine.Run(1f);
+		Assert.Equal(1, done);
+		Assert.Equal(1f, other.transform.position.x, 0);
+	}
+
+	[Fact]
+	public void TweenEngine_UI_tweens_run_while_game_time_stands_game_tweens_follow_its_scale_and_untimed_tweens_apply_at_once()
 	{
 		StartGame();
 		GameObject ui = Obj("ui"), game = Obj("game"), now = Obj("now"), never = Obj("never");
@@ -331,6 +353,10 @@ public class InterfaceTests : GameTest
 		Assert.Equal(0f, game.transform.position.x);
 		Assert.Equal(4f, now.transform.position.x);
 		Assert.Equal(0f, never.transform.position.x);
+		// At half speed a second of frames is half a second of game time.
+		Time.timeScale = 0.5f;
+		Engine.Run(1f);
+		Assert.Equal(2f, game.transform.position.x, 1);
 	}
 
 	// Job 25

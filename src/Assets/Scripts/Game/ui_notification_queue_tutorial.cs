@@ -3,8 +3,8 @@ using UnityEngine;
 namespace Assets.Scripts.Game
 {
 	/// <summary>
-	/// Tutorial messages skip the cooldown and the active list, so each shows at once and this
-	/// queue never takes it back.
+	/// Tutorial messages skip the cooldown, so each shows at once; the queue takes a message back
+	/// once it has been closed.
 	/// </summary>
 	public class ui_notification_queue_tutorial : ui_notification_queue
 	{
@@ -20,9 +20,17 @@ namespace Assets.Scripts.Game
 
 		public override void SpawnNotification (string text)
 		{
+			// A message goes inactive once the player closes it, and then returns to the pool.
+			foreach (ui_notification shown in ActiveNotifications.FindAll (n => !n.gameObject.activeSelf))
+			{
+				ActiveNotifications.Remove (shown);
+				IdleNotifications.Enqueue (shown);
+			}
+
 			ui_notification notification = GrabNotification ();
 			notification.gameObject.SetActive (true);
 			notification.SetMessage (text);
+			ActiveNotifications.Add (notification);
 			// Every tutorial message also plays the success accent.
 			events.RequestOneShotSFX (OneShotSFX.AccentSuccess, Vector3.zero);
 		}

@@ -40,6 +40,7 @@ namespace Assets.Scripts.Game
 
 		void OnDisable ()
 		{
+			oxygenalarm.volume = oxygenalarmstartingvolume;
 			events.OnGameStateChanging -= EventsOnOnGameStateChanging;
 			events.OnPlayerHittingAirbubble -= EventsOnOnPlayerHittingAirbubble;
 		}
