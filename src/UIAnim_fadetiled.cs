@@ -34,7 +34,8 @@ public class UIAnim_fadetiled : MonoBehaviour {
 
 		newcol.a=0;
         // FadeInTime 0.25 gives a rate of 4, so the fade lasts a quarter second. A time of zero
-        // gives an infinite rate and finishes after one frame.
+        // gives an infinite rate and finishes after one frame. A new fade replaces one still running.
+        StopAllCoroutines();
         StartCoroutine(FadeSprite(sprite, newcol, origCol, 1.0f / FadeInTime));
 	}
 
@@ -47,6 +48,7 @@ public class UIAnim_fadetiled : MonoBehaviour {
 		Color newcol=origCol;
 		
 		newcol.a=0;
+        StopAllCoroutines();
         StartCoroutine(FadeSprite(sprite, origCol, newcol, 1.0f / FadeOutTime));
 	}
 

@@ -79,9 +79,10 @@ public class screen_deathscreen : MonoBehaviour
                 UM_GameServiceManager.Instance.SubmitScore(easyID, screen_gamescore.CurrentScore);
             }
         }
-        // Under the "#.##" format a value of 0 prints as empty text, and 3.14159 prints as 3.14.
+        // Under the "#.##" format a value of 0 prints as empty text, and 3.14159 prints as 3.14;
+        // the fallen distance shows 0 as 0.
         RescueTime.text = player_controller.RollDuration.ToString("#.##") + "s";
-        MetresFallen.text = player_controller.PlayerCumulativeMovement.y.ToString("#.##");
+        MetresFallen.text = player_controller.PlayerCumulativeMovement.y.ToString("0.##");
         MetresRolled.text = player_controller.PlayerCumulativeMovement.x.ToString("#.##");
         TimesDashed.text = player_controller.NumberOfDashes.ToString();
     }
