@@ -61,9 +61,9 @@ public class StateManager : MonoBehaviour
 
     public void SetOptionsState(OptionStates request)
     {
-        // Closing an open screen while paused resumes play, and the unpause broadcast goes out
-        // before the option change event.
-        if (CurrentOptionStates != OptionStates.none && request == OptionStates.none) // closing an option from within that option
+        // Closing an open screen while paused, with none or by requesting it again, resumes play,
+        // and the unpause broadcast goes out before the option change event.
+        if (CurrentOptionStates != OptionStates.none && (request == OptionStates.none || request == CurrentOptionStates)) // closing an option from within that option
         {
             if (CurrentlyPaused) // was paused
             {

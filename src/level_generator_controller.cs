@@ -72,7 +72,7 @@ public class level_generator_controller : MonoBehaviour {
             
             for (int temp = 0; temp < cLevel; temp++)
             {
-                if (level_generator.CurrentLevelPickups[temp].isActiveAndEnabled && level_generator.CurrentLevelPickups[temp] != null)
+                if (level_generator.CurrentLevelPickups[temp] != null && level_generator.CurrentLevelPickups[temp].isActiveAndEnabled)
                 {
                     level_generator.CurrentLevelPickups[temp].UpdateMe();
                 }

@@ -39,7 +39,7 @@ public class pickup_airbubble : pickup_base {
     {
         if (PickupGraphics != null)
         {
-            PickupGraphics.SetActive(false);
+            level_pickups_keeper.AirBubbles.StoreObject(PickupGraphics);
         }
         PickupGraphics = level_pickups_keeper.AirBubbles.GiveObject();
         PickupGraphics.transform.parent = transform;

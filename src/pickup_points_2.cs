@@ -57,12 +57,12 @@ public class pickup_points_2 : pickup_base {
 		PointValue = (PointValues)val;
 	}
 	public void SetValues(int val){
-		// val must be 0 to 7, the size of Values. For example, 3 gives 10 points.
+		// val must be 0 to 8, an index of Values. For example, 3 gives 10 points.
 		_actualValue = Values[val];
 	}
 	
 	public void SetupValues(){
-		Values = new int [8];
+		Values = new int [9];
 		Values[0] = 1;
 		Values[1] = 3;
 		Values[2] = 5;
@@ -71,6 +71,7 @@ public class pickup_points_2 : pickup_base {
 		Values[5] = 20;
 		Values[6] = 35;
 		Values[7] = 50;
+		Values[8] = 100;
 	}
 
     public override void EnableGraphics()

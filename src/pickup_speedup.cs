@@ -38,11 +38,11 @@ public class pickup_speedup : pickup_base {
 
     public override void EnableGraphics()
     {
-        // A held object is only hidden before a fresh one is taken, so a second playerappearing
-        // does not show two.
+        // A held object goes back to the pool before a fresh one is taken, so a second
+        // playerappearing neither shows two nor drains the pool.
         if (PickupGraphics != null)
         {
-            PickupGraphics.SetActive(false);
+            level_pickups_keeper.TurboPickups.StoreObject(PickupGraphics);
         }
         PickupGraphics = level_pickups_keeper.TurboPickups.GiveObject();
         if (PickupGraphics != null)

@@ -141,9 +141,12 @@ public class platform_configuration : MonoBehaviour
 			SetVentLeft(false);
 			SetVentRight(false);
 			SetMineObject(false);
+			_ventup.GetComponent<level_tile_ventup>().JumpHeight = 2;
+			_ventup.GetComponent<level_tile_ventup>().OffDuration = 2;
 		}
-        // The vent variants write JumpHeight onto the shared vent component. Plain vent_up writes
-        // nothing, so it keeps the height the last variant set.
+        // The vent variants write JumpHeight onto the shared vent component, and plain vent_up
+        // writes the normal height 2. Only the _nooff variants set OffDuration to 0; the others
+        // set the normal 2 back.
         if (newState == TileStates.vent_up_1)
         {
             EnableBack();
@@ -156,9 +159,8 @@ public class platform_configuration : MonoBehaviour
             SetVentRight(false);
             SetMineObject(false);
             _ventup.GetComponent<level_tile_ventup>().JumpHeight = 1;
+            _ventup.GetComponent<level_tile_ventup>().OffDuration = 2;
         }
-        // OffDuration set to 0 here is not restored by any other state, so it carries into later
-        // vent states on this tile.
         if (newState == TileStates.vent_up_1_nooff)
         {
             EnableBack();
@@ -185,6 +187,7 @@ public class platform_configuration : MonoBehaviour
             SetVentRight(false);
             SetMineObject(false);
             _ventup.GetComponent<level_tile_ventup>().JumpHeight = 4;
+            _ventup.GetComponent<level_tile_ventup>().OffDuration = 2;
         }
         if (newState == TileStates.vent_up_3)
         {
@@ -198,6 +201,7 @@ public class platform_configuration : MonoBehaviour
             SetVentRight(false);
             SetMineObject(false);
             _ventup.GetComponent<level_tile_ventup>().JumpHeight = 3;
+            _ventup.GetComponent<level_tile_ventup>().OffDuration = 2;
         }
 
         if (newState == TileStates.vent_up_3_nooff)

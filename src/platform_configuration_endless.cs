@@ -71,6 +71,7 @@ public class platform_configuration_endless : MonoBehaviour {
 			DisableDeath();
 			DisableDeathWall();
 			SetVentUp(true);
+			_ventup.GetComponent<level_tile_ventup>().JumpHeight = 2;
 		}
 	
 		if (newState == TileStates.vent_up_1)
@@ -79,7 +80,7 @@ public class platform_configuration_endless : MonoBehaviour {
 			DisableDeath();
 			DisableDeathWall();
 			SetVentUp(true);
-			// JumpHeight 1 stays on the component for a later vent_up on this tile.
+			// A later vent_up on this tile sets JumpHeight back to 2.
 			_ventup.GetComponent<level_tile_ventup>().JumpHeight = 1;
 		}
 		

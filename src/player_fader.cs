@@ -32,7 +32,8 @@ public class player_fader : MonoBehaviour {
 
     /// <summary>
     /// Requesting moveCameraToPlayer also triggers the state handler above, so two fades may run at
-    /// once.
+    /// once; each ends opaque, and the second play_game request is ignored as the state already
+    /// holds it.
     /// </summary>
     private void EventsOnOnShiedlSavingPlayer()
     {
@@ -53,7 +54,7 @@ public class player_fader : MonoBehaviour {
         float rate = 1.0f/fadeTime;
         float ticker = 0.0f;
         Color start = r.material.color;
-        Color end = start;
+        Color end = new Color(start.r, start.g, start.b, 1.0f);
         start = new Color(start.r, start.g, start.b, 0.0f);
         r.material.color = start;
         while (ticker < 1.0f)

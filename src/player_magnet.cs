@@ -50,7 +50,7 @@ public class player_magnet : MonoBehaviour {
     private float ReturnWallDistance(Vector3 start, Vector3 direction, float distance)
     {
         RaycastHit hit;
-        if (Physics.Raycast(start, direction, out hit, distance))
+        if (Physics.Raycast(start, direction, out hit, Mathf.Abs(distance)))
         {
             Debug.DrawLine(start, hit.point);
             return hit.transform.position.x;

@@ -76,6 +76,8 @@ public class BootAndMenuTests : GameTest
 		Assert.False(StateManager.CurrentlyPaused);
 		Press("options_button"); Press("options_controls"); Press("controls_panel_close");
 		Assert.False(StateManager.CurrentlyPaused);
+		Press("options_button"); Press("options_controls"); Press("options_controls");
+		Assert.False(StateManager.CurrentlyPaused);
 	}
 
 	[Fact]

@@ -420,6 +420,7 @@ public class InterfaceTests : GameTest
 		Assert.True(drop.isPlaying);
 		Engine.Run(1.6f);
 		Assert.False(drop.isPlaying);
+		Assert.Equal(1f, Find<player_fader>().GetComponent<Renderer>().material.color.a); // faded back in after the rescue
 	}
 
 	// Job 27

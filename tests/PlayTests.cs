@@ -151,20 +151,32 @@ public class PlayTests : GameTest, IDisposable
 	[InlineData(true)]
 	public void The_magnet_pulls_coins_toward_the_ball_only_once_bought(bool bought)
 	{
-		pickup_points coin = null;
-		Play(() => { if (bought) Buy(Upgrades.so_08_magnet_I); coin = Put<pickup_points>(-3, 0.3f, c => c.Value = 1); });
+		pickup_points coin = null, walled = null;
+		Play(() => { if (bought) Buy(Upgrades.so_08_magnet_I); coin = Put<pickup_points>(-3, 0.3f, c => c.Value = 1); walled = Put<pickup_points>(-5, 0.3f, c => c.Value = 1); });
+		Tile(4, 0).SetState(TileStates.impassable_wall); // a wall at x -4 holds back the coin behind it once found
+		Engine.Step();
+		float held = walled.transform.position.x;
 		Engine.Run(0.5f);
 		Assert.Equal(bought, coin.transform.position.x > -2.5f);
+		Assert.Equal(held, walled.transform.position.x);
 	}
 
 	[Fact]
 	public void A_taken_coin_gives_its_look_back_to_the_pickups_keepers_pool_which_hands_it_out_again()
 	{
 		pickup_points_2 coin = null;
-		Play(() => coin = Place(Prefabs.Points, 1.5f, 0.3f).GetComponent<pickup_points_2>());
+		pickup_speedup speed = null;
+		Play(() => {
+			coin = Place(Prefabs.Points, 1.5f, 0.3f).GetComponent<pickup_points_2>();
+			Place(Prefabs.Points, 0.5f, 0.3f).GetComponent<pickup_points_2>().PointValue = PointValues.bigplatinum;
+			speed = Place(Prefabs.Speed, -3, 0.3f).GetComponent<pickup_speedup>(); });
+		var turbo = speed.PickupGraphics;
+		speed.EnableGraphics(); // what the next playerappearing does: the held look goes back to the pool first
+		Assert.Same(turbo, speed.PickupGraphics);
 		var look = coin.PickupGraphics;
 		Assert.True(look.activeSelf && look.transform.parent == coin.transform);
 		Engine.Run(0.6f);
+		Assert.Contains("+100 GOLD", notes); // big platinum, the table's last value
 		Assert.Null(coin.PickupGraphics);
 		Assert.False(look.activeSelf);
 		Assert.Null(look.transform.parent);
@@ -244,13 +256,23 @@ public class PlayTests : GameTest, IDisposable
 	[InlineData(false)]
 	public void An_up_vent_lifts_the_ball_only_while_it_blows(bool blowing)
 	{
+		var heights = new List<float>();
+		Action<float> lift = heights.Add;
+		events.OnPlayerEnteringUpdraft += lift;
 		Play();
 		var tile = Tile(10, 0);
 		tile._ventup.GetComponent<level_tile_ventup>().OnDuration = blowing ? 2 : 0;
+		tile.SetState(TileStates.vent_up_1_nooff); // a plain vent after it rests and lifts as plain vents do
 		tile.SetState(TileStates.vent_up);
 		float top = 0f;
 		for (int i = 0; i < 60; i++) { Engine.Step(); top = Math.Max(top, player_controller.PlayerPosition.y); }
+		events.OnPlayerEnteringUpdraft -= lift;
 		Assert.Equal(blowing, top > 0.5f);
+		Assert.Equal(blowing ? new[] { 2f } : new float[0], heights.Distinct());
+		var end = Place(Prefabs.EndMid, 0, -30).GetComponent<platform_configuration_endless>(); // so does an endless one
+		end.SetState(TileStates.vent_up_1);
+		end.SetState(TileStates.vent_up);
+		Assert.Equal(2, end._ventup.GetComponent<level_tile_ventup>().JumpHeight);
 	}
 
 	[Fact]
@@ -283,7 +305,7 @@ public class PlayTests : GameTest, IDisposable
 		Assert.InRange(clouded, start - 6.5f / 12 - 0.02f, start - 6.5f / 12 + 0.02f); // 1.5 s at 1 + 3 a second, 0.5 s at 1
 		var air = Place(Prefabs.Air, X, 0.3f).GetComponent<pickup_airbubble>();
 		air.EnableGraphics(); // as the level's bubbles get their look on playerappearing, and are updated with the level's pickups
-		level_generator.CurrentLevelPickups.Add(air);
+		level_generator.CurrentLevelPickups.AddRange(new pickup_base[] { null, air }); // an emptied entry before it is passed over
 		Engine.Run(1f);
 		Assert.InRange(Oxygen, clouded + 4f / 12 - 0.02f, clouded + 4f / 12 + 0.02f); // +5, then 1 s at 1
 		int hits = GoogleAnalytics.Client.SentHits.Count;
