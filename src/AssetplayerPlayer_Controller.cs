@@ -345,9 +345,9 @@ public class player_controller : MonoBehaviour {
         //move the ball
         if (transform.position.y>1)
         {
-            // Above y = 1 the ball is always pushed down at fall speed times deltaTime, which is
-            // scaled again by Translate.
-            currentVector.y = -MaxFallSpeed*Time.deltaTime;
+            // Above y = 1 the ball is always pushed down at fall speed; Translate scales it by
+            // deltaTime.
+            currentVector.y = -MaxFallSpeed;
         }
         // Translate works in local space, so a rotated transform moves along its own axes.
         transform.Translate(currentVector * Time.deltaTime);

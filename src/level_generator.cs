@@ -416,7 +416,7 @@ public class level_generator : MonoBehaviour {
 				continue; 
 			}
 			int x = Random.Range(3,13);
-			if(LevelTileMap[x,h] == 4){ //if it has a mine or something
+			if(LevelTileMap[x,h] == 9){ //if it has a mine or something
 				continue;
 			}
 			level_prop temp = propper.GiveRandomProp();
@@ -515,6 +515,7 @@ public class LevelChunks
 	private level_chunk[] _chunks;
 	
 	public LevelChunks(int level, GameObject[] chunks){
+		Difficulty = level;
 		_chunks = new level_chunk[chunks.Length];
 		for(int n=0;n<chunks.Length;n++){
 			_chunks[n] = chunks[n].GetComponent<level_chunk>();

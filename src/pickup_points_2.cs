@@ -80,9 +80,10 @@ public class pickup_points_2 : pickup_base {
 
         if (PickupGraphics != null)
         {
-            // Expects no graphics to be held. One still held is logged as an error and then
-            // replaced.
+            // Expects no graphics to be held. One still held is logged as an error and returned
+            // to its pool before it is replaced.
             Debug.LogError("Non-empty pickup. Failure");
+            DisableGraphics();
         }
 		switch ((int)PointValue)
         {

@@ -412,14 +412,14 @@ public class platform_configuration : MonoBehaviour
 	}
 	public void EnableBack()
 	{
-		if (_base != null){
+		if (_back != null){
 			_back.SetActive(true);
 		}
 	}	
 	public void DisableBack()
 	{
 		
-		if (_base != null){
+		if (_back != null){
 			
 			_back.SetActive(false);
 		}

@@ -119,7 +119,7 @@ public class player_thrusters : MonoBehaviour {
     }
 
     void DisableAll() {
-        SetAudioSource(0.0f);
+        _sourceTargetVolume = 0.0f;
         DisableParticle(Fast1);
         DisableParticle(Fast2);
         DisableParticle(Normal1);
