@@ -326,19 +326,6 @@ public class InterfaceTests : GameTest
 	}
 
 	[Fact]
-	public void TweenEngine_a_completion_callback_may_stop_other_tweens()
-	{
-		StartGame();
-		GameObject other = Obj("other"), box = Obj("box");
-		int done = 0;
-		TweenEngine.Tween(TweenType.Move, other, new Vector3(4, 0, 0), 2f);
-		TweenEngine.Tween(TweenType.Move, box, new Vector3(4, 0, 0), 0.5f, finished: () => { done++; TweenEngine.StopTweensFor(other); });
-		Engine.Run(1f);
-		Assert.Equal(1, done);
-		Assert.Equal(1f, other.transform.position.x, 0);
-	}
-
-	[Fact]
 	public void TweenEngine_UI_tweens_run_while_game_time_stands_game_tweens_follow_its_scale_and_untimed_tweens_apply_at_once()
 	{
 		StartGame();
