@@ -1,4 +1,4 @@
-// Jobs 1-9 (boot, game flow, profile, shops, difficulty, campaign level, spawn, controls) and the rules they rest on.
+// Boot, game flow, profile, shops, difficulty, campaign level, spawn and controls, and the rules they rest on.
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -275,7 +275,7 @@ public class BootAndMenuTests : GameTest
 		Assert.Equal(ButtonStates.unpressed, left.ButtonState);
 	}
 
-	// Rules the jobs rest on.
+	// Rules the tests above rest on.
 
 	[Fact]
 	public void Requesting_the_current_state_raises_no_change()

@@ -1,5 +1,5 @@
-// Jobs 18-29 (notifications, sound options, rewarded ad, game service, analytics, radar, UI animation, one-shot
-// effects, player looks, render helpers, debug overlay, level authoring) and the rules they rest on.
+// Notifications, sound options, rewarded ad, game service, analytics, radar, UI animation, one-shot effects, player
+// looks, render helpers, debug overlay and level authoring, and the rules they rest on.
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Game;
@@ -35,7 +35,7 @@ public class InterfaceTests : GameTest
 		return l.ToArray();
 	}
 
-	// Job 18
+	// Notifications
 	[Fact]
 	public void Queued_top_notifications_show_one_at_a_time_in_arrival_order_and_go_after_their_time()
 	{
@@ -66,7 +66,7 @@ public class InterfaceTests : GameTest
 		Assert.True(StateManager.CurrentlyPaused);
 	}
 
-	// Job 19
+	// Sound options
 	[Fact]
 	public void Volume_sliders_set_mute_and_save_the_music_and_sfx_volumes()
 	{
@@ -90,7 +90,7 @@ public class InterfaceTests : GameTest
 		Assert.Equal(0.5f, SoundManager.VolumeSFX);
 	}
 
-	// Job 20
+	// Rewarded ad
 	[Fact]
 	public void A_finished_ad_pays_the_full_reward_a_skipped_one_half_and_a_failed_one_nothing()
 	{
@@ -159,7 +159,7 @@ public class InterfaceTests : GameTest
 		Assert.Equal(100f, new MetricStuff().LastAdReward);
 	}
 
-	// Job 21
+	// Achievements, leaderboards
 	[Fact]
 	public void Unlocks_and_scores_reach_the_game_service_when_connected()
 	{
@@ -193,7 +193,7 @@ public class InterfaceTests : GameTest
 		Assert.Empty(Service.SubmittedScores);
 	}
 
-	// Job 22
+	// Analytics
 	[Fact]
 	public void Tracking_starts_and_each_death_sends_its_events()
 	{
@@ -222,7 +222,7 @@ public class InterfaceTests : GameTest
 		Engine.Step();
 	}
 
-	// Job 23
+	// Radar
 	[Fact]
 	public void The_radar_shows_the_final_relic_and_once_bought_the_nearest_relic_and_pickup()
 	{
@@ -247,7 +247,7 @@ public class InterfaceTests : GameTest
 		Assert.Null(Find<Renderer>("blip_point(Clone)"));
 	}
 
-	// Job 24
+	// UI animation
 	[Fact]
 	public void Panels_move_and_fade_in_and_out_with_the_states_and_TweenEngine_tweens_an_object()
 	{
@@ -346,7 +346,7 @@ public class InterfaceTests : GameTest
 		Assert.Equal(2f, game.transform.position.x, 1);
 	}
 
-	// Job 25
+	// One-shot effects
 	[Fact]
 	public void A_requested_particle_plays_from_its_pool_and_returns_to_it()
 	{
@@ -376,7 +376,7 @@ public class InterfaceTests : GameTest
 		Assert.True(first.ToHashSet().SetEquals(Burst()));
 	}
 
-	// Job 26
+	// Player looks
 	[Fact]
 	public void Thrusters_bob_spin_light_and_air_drop_follow_the_players_state()
 	{
@@ -410,7 +410,7 @@ public class InterfaceTests : GameTest
 		Assert.Equal(1f, Find<player_fader>().GetComponent<Renderer>().material.color.a); // faded back in after the rescue
 	}
 
-	// Job 27
+	// Render helpers
 	[Fact]
 	public void The_mask_and_post_effects_switch_off_on_end_screens_and_on_when_the_player_appears()
 	{
@@ -426,7 +426,7 @@ public class InterfaceTests : GameTest
 		Assert.NotNull(Find<Camera>("Mask-Camera"));
 	}
 
-	// Job 28
+	// Debug overlay
 	[Fact]
 	public void The_debug_overlay_shows_the_debug_lines()
 	{
@@ -438,7 +438,7 @@ public class InterfaceTests : GameTest
 		Assert.Contains("Player touches count is 0 and Horry is set to 0", GUI.Labels);
 	}
 
-	// Job 29
+	// Level authoring
 	[Fact]
 	public void A_generated_chunk_is_stored_as_data_and_rebuilt_and_a_wide_cloud_gets_one_cloud_per_3_units()
 	{

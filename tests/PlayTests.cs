@@ -1,4 +1,4 @@
-// Play in scene 1 as the start builds it (jobs 10-17 of shared/JOBS.md) and the rules they rest on. The level is random
+// Play in scene 1 as the start builds it, and the rules it rests on. The level is random
 // below the training chunk (floors 0-3), so each test plays on the training floors and places what it needs there:
 // floor 0 is the row at y 0 (tile columns 0-15 at x -8..7), the ball starts at x 0 and rolls right after the first tap.
 using System;
@@ -70,7 +70,7 @@ public class PlayTests : GameTest, IDisposable
 	static void Buy(Upgrades u) { profile_manager.PlayerProfile.Metrics.AddCurrentGold(profile_manager.AvailableUpgrades[(int)u].GoldCost); profile_manager.PlayerProfile.Stats.PurchaseUpgrade(u); }
 	static string Text(string name) => Find<tk2dTextMesh>(name).text;
 
-	// Job 10
+	// Movement
 	[Fact]
 	public void The_ball_rolls_falls_onto_platforms_stops_at_walls_turns_and_dashes_through_a_wall_it_can_smash()
 	{
@@ -120,7 +120,7 @@ public class PlayTests : GameTest, IDisposable
 		Assert.True(Tile(8, 0).gameObject.activeSelf);
 	}
 
-	// Job 11
+	// Pickups
 	[Fact]
 	public void Pickups_in_the_balls_way_give_speed_anti_gravity_immunity_oxygen_and_a_colour_gem_and_a_killer_kills()
 	{
@@ -207,7 +207,7 @@ public class PlayTests : GameTest, IDisposable
 		Assert.Equal(GameStates.play_game, StateManager.CurrentGameState);
 	}
 
-	// Job 12
+	// Hazards
 	[Fact]
 	public void Hazards_on_the_balls_floor_are_marked_a_cloud_warns_and_a_toxic_turret_charges_and_fires()
 	{
@@ -288,7 +288,7 @@ public class PlayTests : GameTest, IDisposable
 		Assert.Equal(new[] { 1f, 0f }, changes);
 	}
 
-	// Job 13
+	// Oxygen
 	[Fact]
 	public void Oxygen_drains_faster_in_a_cloud_a_bubble_adds_five_and_running_out_kills()
 	{
@@ -330,7 +330,7 @@ public class PlayTests : GameTest, IDisposable
 		Assert.Equal(GameStates.deathscreen, StateManager.CurrentGameState);
 	}
 
-	// Job 14
+	// Death
 	[Theory]
 	[InlineData(0, false)]
 	[InlineData(100, true)]
@@ -353,7 +353,7 @@ public class PlayTests : GameTest, IDisposable
 		finally { services.ConnectionSate = UM_ConnectionState.DISCONNECTED; services.Player = null; }
 	}
 
-	// Job 15
+	// Win
 	[Fact]
 	public void Picking_up_the_final_relic_ends_the_run_in_the_win_screen_with_its_value_banked()
 	{
@@ -369,7 +369,7 @@ public class PlayTests : GameTest, IDisposable
 		Assert.Empty(Object.FindObjectsOfType<platform_configuration>());
 	}
 
-	// Job 16
+	// Gold
 	[Fact]
 	public void Each_coin_shows_its_gold_and_the_rounds_gold_is_banked_at_death()
 	{
@@ -382,7 +382,7 @@ public class PlayTests : GameTest, IDisposable
 		Assert.Equal(40, profile_manager.PlayerProfile.Metrics.CurrentGold);
 	}
 
-	// Job 17
+	// Endless
 	[Fact]
 	public void An_endless_run_makes_floors_below_the_falling_ball_recycles_those_above_pays_floor_bonuses_and_cleans_up_at_death()
 	{
