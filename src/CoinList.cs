@@ -21,7 +21,7 @@ public class CoinList
 	}
 	
 	public void AddObjectToList(GameObject go){
-		GameObject temp = (GameObject) Object.Instantiate(go);
+		GameObject temp = Object.Instantiate(go);
 		temp.SetActive(false);
 		pickups.Add(temp.GetComponent<pickup_points_3>());
 	}
@@ -70,10 +70,10 @@ public class CoinList
 		// When no entry is free, the pool grows by one. The new instance is added inactive, and
 		// the caller is expected to activate it.
 		if(toreturn == null){
-            GameObject fuckit = (GameObject)Object.Instantiate(ObjectPrefab);
-            fuckit.SetActive(false);
-			pickups.Add(fuckit.GetComponent<pickup_points_3>());
-            toreturn = fuckit.GetComponent<pickup_points_3>();
+            GameObject newObject = Object.Instantiate(ObjectPrefab);
+            newObject.SetActive(false);
+			pickups.Add(newObject.GetComponent<pickup_points_3>());
+            toreturn = newObject.GetComponent<pickup_points_3>();
 		}
 		
 		if(toreturn == null){

@@ -11,8 +11,7 @@ public class MasterUtilities : MonoBehaviour {
 	}
 	
 	public static GameObject GrabPickupV2 (){
-		string _path = "LevelPickups/"+"pickup_score_V2";
-		return Resources.Load<GameObject>(_path);
+		return Resources.Load<GameObject>("LevelPickups/"+"pickup_score_V2");
 	}
 	
 	public static void UnlockAchievement(string tag){

@@ -107,14 +107,14 @@ public class hazard_v2 : MonoBehaviour
         }
         // One cloud per 3 units of width, rounded up. Width 7 gives 3 clouds: the original at x
         // 1.5 and copies at 4.5 and 7.5.
-        int extraCloudsToAdd = Mathf.CeilToInt(HazardWidth / 3f);
+        int cloudCount = Mathf.CeilToInt(HazardWidth / 3f);
         HazardGraphics.transform.localPosition = new Vector3(1.5f, 0.12f, 0);
-        if (extraCloudsToAdd >1)
+        if (cloudCount >1)
         {
-            AdditionalClouds = new GameObject[extraCloudsToAdd-1];
-            for (int i = 1; i < extraCloudsToAdd; i++)
+            AdditionalClouds = new GameObject[cloudCount-1];
+            for (int i = 1; i < cloudCount; i++)
             {
-             var cloud=   (GameObject) Instantiate(HazardGraphics);
+             var cloud=   Instantiate(HazardGraphics);
                 cloud.transform.parent = transform;
                 AdditionalClouds[i - 1] = cloud;
                 cloud.transform.localPosition = new Vector3(3*i +1.5f, 0.12f, 0);

@@ -92,11 +92,11 @@ public class level_chunk : MonoBehaviour {
 			Platforms[i] = biome;
 			PlatformStates[i] = state;
 			PlatformPositions[i] = platformsTemp[i].transform.localPosition;
-			int ecks = ReturnXCoord(platformsTemp[i].transform.localPosition.x);
-			int ake = ReturnYCoord(platformsTemp[i].transform.localPosition.y);
+			int column = ReturnXCoord(platformsTemp[i].transform.localPosition.x);
+			int row = ReturnYCoord(platformsTemp[i].transform.localPosition.y);
 			// Every tile must map into the grid, with x in [-8, 8) and the row below Floors.
 			// Otherwise this index throws.
-			PlatformStatesA[ake].Columns[ecks] = state;
+			PlatformStatesA[row].Columns[column] = state;
 		}
 
 		//Deactivate the children
@@ -129,7 +129,7 @@ public class level_chunk : MonoBehaviour {
 				prefab = level_tile_keeper.LeftMostPlatform;
 			if (Platforms[i] == 2)
 				prefab = level_tile_keeper.RightMostPlatform;
-			GameObject newTile = (GameObject) Instantiate(prefab);
+			GameObject newTile = Instantiate(prefab);
 			newTile.transform.parent = transform;
 			newTile.transform.localPosition = PlatformPositions[i];
 			TileStates state = (TileStates) PlatformStates[i];

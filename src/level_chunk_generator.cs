@@ -100,13 +100,13 @@ public class level_chunk_generator : MonoBehaviour {
 				{
 						MakeRandomTileHole(ImpassableWallMinX, ImpassableWallMaxX, iHeight);
 						//Add more random holes in this floor
-						float iAddedHoles = HoleInFloorChance;
+						float holeChance = HoleInFloorChance;
 						// The roll is redrawn only after a hole is made. Extra holes therefore
 						// fill consecutive eligible tiles from column 0 until a roll fails.
 						float addHoleChance = Random.value;
 						for (int iWidth = 0; iWidth < ChunkWidth; iWidth++)
 						{
-							if (addHoleChance < iAddedHoles)
+							if (addHoleChance < holeChance)
 							{
 								if (_levelTiles[iWidth, iHeight].CurrentState != TileStates.impassable_wall &&
 								    _levelTiles[iWidth, iHeight].CurrentState != TileStates.missing)

@@ -195,17 +195,17 @@ public class level_endless_generator : MonoBehaviour
 	{
 		// Removals are collected first, because changing a List while foreach enumerates it
 		// throws.
-		List<GameObject> tileasDeletum = new List<GameObject>();
+		List<GameObject> tilesToDelete = new List<GameObject>();
 
 		foreach (GameObject tile in theList)
 		{
 			if(tile.transform.position.y - player_controller.PlayerPosition.y > TileCLeanupHeight)
 			{
-				tileasDeletum.Add(tile);
+				tilesToDelete.Add(tile);
 			}
 		}
 		
-		foreach (var toDel in tileasDeletum)
+		foreach (var toDel in tilesToDelete)
 		{
 			theList.Remove(toDel);
 			pool.StoreTile(toDel.GetComponent<platform_configuration_endless>());

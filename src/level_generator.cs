@@ -144,13 +144,13 @@ public class level_generator : MonoBehaviour {
 				if(DoesChunkFit(lChunk.Floors,curHeightInLevel)){
 					GameObject t = Instantiate(lChunk.gameObject, startPosCurrentHeight, Quaternion.identity) as GameObject;
 					
-					level_chunk lChunk2 = t.GetComponent<level_chunk>();
-					AddChunkToTiles(lChunk2,curHeightInLevel);
-					for(int temp = 0; temp < lChunk2.PickupsList.Length; temp++){
-						CurrentLevelPickups.Add(lChunk2.PickupsList[temp]);
+					level_chunk placedChunk = t.GetComponent<level_chunk>();
+					AddChunkToTiles(placedChunk,curHeightInLevel);
+					for(int temp = 0; temp < placedChunk.PickupsList.Length; temp++){
+						CurrentLevelPickups.Add(placedChunk.PickupsList[temp]);
 					}
-					for(int temp = 0; temp < lChunk2.Relics.Length; temp++){
-						RelicsInLevel.Add(lChunk2.Relics[temp]);
+					for(int temp = 0; temp < placedChunk.Relics.Length; temp++){
+						RelicsInLevel.Add(placedChunk.Relics[temp]);
 					}
 					
 					_stuffToCleanOnDeath.Add(t);
@@ -197,16 +197,16 @@ public class level_generator : MonoBehaviour {
 	/// Copies the chunk's PlatformStatesA rows into LevelTileMap from floor currentH. The chunk
 	/// needs Floors rows, each with LevelWidth columns.
 	/// </summary>
-	void AddChunkToTiles(level_chunk chank, int currentH){
-		int floors = chank.Floors;
+	void AddChunkToTiles(level_chunk chunk, int currentH){
+		int floors = chunk.Floors;
 		
 		float startWidth =  -(LevelWidth*0.5f*DefaultTileSize.x); //this function generates the tiles such that world point 0 is in the middle
 		
 		for(int n=0;n<floors;n++){
-			int tempy = n+currentH; //the current height of hte floor to build
-			Vector3 startPosCurrentHeight = new Vector3(0, -(tempy*DefaultTileSize.y), 0); //starting off at zero for simplicity
+			int targetFloor = n+currentH; //the current height of hte floor to build
+			Vector3 startPosCurrentHeight = new Vector3(0, -(targetFloor*DefaultTileSize.y), 0); //starting off at zero for simplicity
 			for(int w=0;w<LevelWidth;w++){
-				LevelTileMap[w,tempy] = chank.PlatformStatesA[n].Columns[w];
+				LevelTileMap[w,targetFloor] = chunk.PlatformStatesA[n].Columns[w];
 			}
 		}
 		
@@ -232,7 +232,7 @@ public class level_generator : MonoBehaviour {
 				// Deadly chance is DeadlyTileChance*f/100 scaled by SinusAttenuation, clamped to
 				// [0, DeadlyTileChance]. At f=40 the unscaled value is 0.375*40/100 = 0.15. Below
 				// floor 40 the chance is zero.
-				float DeadlyFloorChance = Mathf.Clamp(((((float)DeadlyTileChance*(float)f)/100f))*MasterUtilities.SinusAttenuation(f,50),0,DeadlyTileChance);
+				float DeadlyFloorChance = Mathf.Clamp((((DeadlyTileChance*(float)f)/100f))*MasterUtilities.SinusAttenuation(f,50),0,DeadlyTileChance);
 				if(f < 40){
 					DeadlyFloorChance = 0;
 				}
@@ -372,9 +372,9 @@ public class level_generator : MonoBehaviour {
                     if (Random.value < HazardOntilechance){ 
                         // The integer Random.Range excludes its max, so the count is LevDif or
                         // LevDif+1, capped at the number of hazard prefabs.
-                        int HazOntileAmounds= Mathf.Clamp(Random.Range(LevDif,LevDif+2),
+                        int hazTypeCount= Mathf.Clamp(Random.Range(LevDif,LevDif+2),
                             0,LevelHazards.Length);
-                        int hazType = Random.Range(0,HazOntileAmounds);
+                        int hazType = Random.Range(0,hazTypeCount);
                         // The same type as the previous hazard on this floor is skipped. lastSent
                         // starts at 9999, so the first roll always passes.
                         if(lastSent == hazType){

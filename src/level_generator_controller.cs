@@ -67,10 +67,10 @@ public class level_generator_controller : MonoBehaviour {
         if (StateManager.CurrentGameState == GameStates.play_game)
         {
             //F: here please, we go update them pereks
-            int cLevel = level_generator.CurrentLevelPickups.Count;
-			int crelics = level_generator.RelicsInLevel.Count;
+            int pickupCount = level_generator.CurrentLevelPickups.Count;
+			int relicCount = level_generator.RelicsInLevel.Count;
             
-            for (int temp = 0; temp < cLevel; temp++)
+            for (int temp = 0; temp < pickupCount; temp++)
             {
                 if (level_generator.CurrentLevelPickups[temp] != null && level_generator.CurrentLevelPickups[temp].isActiveAndEnabled)
                 {
@@ -78,7 +78,7 @@ public class level_generator_controller : MonoBehaviour {
                 }
             }
 			
-			for (int temp = 0; temp < crelics; temp++)
+			for (int temp = 0; temp < relicCount; temp++)
             {
                 if (level_generator.RelicsInLevel[temp] != null && level_generator.RelicsInLevel[temp].isActiveAndEnabled)
                 {

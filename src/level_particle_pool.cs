@@ -43,8 +43,7 @@ public class level_particle_pool {
         // it keeps the prefab's active state.
         if (UnusedObjects.Count > 0)
         {
-			ParticleSystem back = UnusedObjects.Pop();
-            return back;
+            return UnusedObjects.Pop();
         }
         return CreateObject();
     }
@@ -54,8 +53,6 @@ public class level_particle_pool {
     {
         // Instantiate<ParticleSystem> already returns the component, so GetComponent yields that
         // same one.
-        ParticleSystem original = Object.Instantiate<ParticleSystem>(prefab).GetComponent<ParticleSystem>();
-        
-        return original;
+        return Object.Instantiate<ParticleSystem>(prefab).GetComponent<ParticleSystem>();
     }
 }
