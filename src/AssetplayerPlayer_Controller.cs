@@ -267,23 +267,23 @@ public class player_controller : MonoBehaviour {
     /// <summary>
     /// Eases the horizontal speed toward the target and applies rear-bump and wall stops.
     /// </summary>
-    float FigureOutNewSpeed(float currenTargetSpeed)
+    float FigureOutNewSpeed(float currentTargetSpeed)
     {
         // If the ball is still creeping backwards slower than 90% of min speed, snap it to min
         // speed the right way so the turn is not sluggish.
-        if (currenTargetSpeed > 0 && _currentHorizontalSpeed < 0 && _currentHorizontalSpeed > -_currentMinSpeed*.9f)
+        if (currentTargetSpeed > 0 && _currentHorizontalSpeed < 0 && _currentHorizontalSpeed > -_currentMinSpeed*.9f)
         {
             
             _currentHorizontalSpeed = _currentMinSpeed;
         }
-        if (currenTargetSpeed < 0 && _currentHorizontalSpeed > 0 && _currentHorizontalSpeed < _currentMinSpeed * .9f)
+        if (currentTargetSpeed < 0 && _currentHorizontalSpeed > 0 && _currentHorizontalSpeed < _currentMinSpeed * .9f)
         {
             
             _currentHorizontalSpeed = -_currentMinSpeed;
         }
         // The lerp factor is deltaTime times AccelerationFloat, e.g. 0.016 * 5 = 0.08 of the gap
         // closed per frame.
-        _currentHorizontalSpeed = Mathf.Lerp(_currentHorizontalSpeed, currenTargetSpeed,
+        _currentHorizontalSpeed = Mathf.Lerp(_currentHorizontalSpeed, currentTargetSpeed,
             Time.deltaTime * AccelerationFloat);
         //check for speedup assbump
         if (DetectAssCollision() && Mathf.Sign(_currentHorizontalSpeed)!=Mathf.Sign(ReturnCurrentDirection()))
@@ -367,19 +367,19 @@ public class player_controller : MonoBehaviour {
         if (_jumpThrottler > 0) { _jumpThrottler -= Time.deltaTime;}
     }
 
-    Vector3 ApplyGravityPickupModifier(Vector3 curreVector)
+    Vector3 ApplyGravityPickupModifier(Vector3 currentVector)
     {
         if (_gravitymultipliertimer>0)
         {
             _gravitymultipliertimer -= Time.deltaTime;
             // Only falling is scaled; upward motion from dashes or vents is unchanged.
-            if (curreVector.y<0)
+            if (currentVector.y<0)
             {
-                curreVector.y *= _gravitymultiplier;
+                currentVector.y *= _gravitymultiplier;
             }
             
         }
-        return curreVector;
+        return currentVector;
     }//used for gravitree
 
     private Vector3 ApplyVentModifiers(Vector3 currentVector)
@@ -566,13 +566,11 @@ public class player_controller : MonoBehaviour {
     }
     private bool DetectAssCollision()
     {
-        bool ret;
         var direction = new Vector3(-ReturnCurrentDirection(), 0, 0);
         var castpoint = ReturnBackwardsCastPoint();
         Debug.DrawLine(transform.position, castpoint, Color.blue);
         // The ray starts behind the ball and points backwards, so it detects hits from behind.
-        ret = Physics.Raycast(castpoint, direction, AssBumpDistance);
-        return ret;
+        return Physics.Raycast(castpoint, direction, AssBumpDistance);
     }
 
     void DetectHorizontalVentCollision(Vector3 StartPoint, Vector3 Dir, float distance)
@@ -803,7 +801,7 @@ public class player_controller : MonoBehaviour {
         return (Mathf.Abs(ReturnForwardCastPoint().x - _lastDetectedWall.impact_point.x)<0.1)?0f:Mathf.Abs(transform.position.x - _lastDetectedWall.impact_point.x);
     }
 
-    public float ReturnCurrentRotation()
+    public float ReturnCurrentTargetSpeed()
     {
         return _currentTargetSpeed;
     }
@@ -854,9 +852,9 @@ public class PlayerWallCollision
     public wall_base Wall;
     public Vector3 impact_point;
     public bool _isUnbreakable;
-    public PlayerWallCollision(wall_base wuBase, Vector3 pos)
+    public PlayerWallCollision(wall_base wall, Vector3 pos)
     {
-        Wall = wuBase;
+        Wall = wall;
         impact_point = pos;
     }
     public PlayerWallCollision(RaycastHit hit)

@@ -106,7 +106,7 @@ public class StateManager : MonoBehaviour
     /// <summary>
     /// Unlike IsPlaying, this also counts play_randomgame.
     /// </summary>
-    public static bool IsPlayingIndingRandom()
+    public static bool IsPlayingIncludingRandom()
     {
         if ((CurrentGameState == GameStates.play_game || CurrentGameState == GameStates.play_randomgame) && CurrentlyPaused == false)
         {

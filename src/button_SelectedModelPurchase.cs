@@ -121,7 +121,7 @@ public class button_SelectedModelPurchase : MonoBehaviour {
 		if (buttonText.text==EquipText)
 		{
 			
-			events.SelecPlayerModel(player_model_manager.CurrentlySelectedModel);
+			events.SelectPlayerModel(player_model_manager.CurrentlySelectedModel);
 			
 			profile_manager.PlayerProfile.Models.LastModelSelected = player_model_manager.CurrentlySelectedModel;
 			profile_manager.PlayerProfile.Models.SaveLastModelSelected();
@@ -148,7 +148,7 @@ public class button_SelectedModelPurchase : MonoBehaviour {
 				
 				// Buying selects the model but does not set or save LastModelSelected. Only the
 				// Equip branch does that.
-				events.SelecPlayerModel(player_model_manager.CurrentlySelectedModel);
+				events.SelectPlayerModel(player_model_manager.CurrentlySelectedModel);
 				
 				
 				RefreshButtonText();

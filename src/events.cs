@@ -42,7 +42,7 @@ public static class events
 
 	public static void SelectDifficultyLevel(int level) { OnSelectingDifficultyLevel?.Invoke(level); }
 	public static void RequestPlayerModelPreview(string modelName) { OnRequestingPlayerModelPreview?.Invoke(modelName); }
-	public static void SelecPlayerModel(string modelName) { OnSelectingPlayerModel?.Invoke(modelName); }
+	public static void SelectPlayerModel(string modelName) { OnSelectingPlayerModel?.Invoke(modelName); }
 
 	//notifications, particles and sound
 	public static event Action<string> OnRequestingTopNotification;
@@ -76,7 +76,7 @@ public static class events
 	public static event Action<float> OnPlayerHittingOxygenPenalty;
 	public static event Action OnPlayerHittingAirbubble;
 	public static event Action OnDroppingAirDrop;
-	public static event Action OnShiedlSavingPlayer;
+	public static event Action OnShieldSavingPlayer;
 	public static event Action<float> OnPlayerHittingHazardImmunity;
 	public static event Action<relic> OnPlayerHittingRelic;
 	public static event Action<ScoreColours> OnCollectingColourGem;
@@ -98,7 +98,7 @@ public static class events
 	public static void PlayerHitOxygenPenalty(float oxygenSubtraction) { OnPlayerHittingOxygenPenalty?.Invoke(oxygenSubtraction); }
 	public static void PlayerHitAirbubble() { OnPlayerHittingAirbubble?.Invoke(); }
 	public static void DropAirDrop() { OnDroppingAirDrop?.Invoke(); }
-	public static void ShieldSavedPlayer() { OnShiedlSavingPlayer?.Invoke(); }
+	public static void ShieldSavedPlayer() { OnShieldSavingPlayer?.Invoke(); }
 	public static void PlayerHitHazardImmunity(float duration) { OnPlayerHittingHazardImmunity?.Invoke(duration); }
 	public static void PlayerHitRelic(relic found) { OnPlayerHittingRelic?.Invoke(found); }
 	public static void CollectedColourGem(ScoreColours colour) { OnCollectingColourGem?.Invoke(colour); }

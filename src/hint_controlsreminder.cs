@@ -12,7 +12,7 @@ public class hint_controlsreminder : MonoBehaviour {
 	public UIAnim_move				HalvesReminder;
 	public UIAnim_move				TiltReminder;
 	
-	UIAnim_move						duuud;
+	UIAnim_move						shownReminder;
 	
 	void OnEnable() {
 		events.OnGameStateChanging += EventsOnOnGameStateChanging;
@@ -35,15 +35,15 @@ public class hint_controlsreminder : MonoBehaviour {
 				}
 				move_hint.MoveIn();
 				// Kept so Update can hide the hint that is shown on the first tap or click.
-				duuud = move_hint;
+				shownReminder = move_hint;
 			}
 		}
 	}
 
 	
-	IEnumerator DelayedNotificationReturn(UIAnim_move dude){
+	IEnumerator DelayedNotificationReturn(UIAnim_move reminder){
 		yield return new WaitForSeconds(NotificationDelay);
-		dude.MoveOut();
+		reminder.MoveOut();
 	}
 
 	
@@ -54,7 +54,7 @@ public class hint_controlsreminder : MonoBehaviour {
 	void Update(){
 		if (StateManager.CurrentGameState == GameStates.playerappearing) {
 			if (Input.GetMouseButtonDown(0)){
-				duuud.MoveOut();
+				shownReminder.MoveOut();
 				events.RequestGameStateChange(GameStates.moveCameraToPlayer);
 				// A tap's touch also makes this mouse press, so the touches are not read again.
 				return;
@@ -64,7 +64,7 @@ public class hint_controlsreminder : MonoBehaviour {
 			foreach (Touch screenpoke in Input.touches) 
 			{
 				if (screenpoke.phase == TouchPhase.Began){
-					duuud.MoveOut();
+					shownReminder.MoveOut();
 					events.RequestGameStateChange(GameStates.moveCameraToPlayer);
 
 					break;

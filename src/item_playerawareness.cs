@@ -23,7 +23,7 @@ public class item_playerawareness : MonoBehaviour {
 
 	private void Update()
 	{
-		if(!StateManager.IsPlayingIndingRandom()) return;
+		if(!StateManager.IsPlayingIncludingRandom()) return;
 		// The box is rebuilt every frame, so it follows the object when it moves. Outside play
 		// PlayerInRange keeps its last value.
 		boxy.UpdateValues(RightWidth, LeftWifth, UpHeight, Downheight, transform.position.x, transform.position.y);

@@ -17,7 +17,7 @@ public class item_rotatingturret : MonoBehaviour
 
 	private void Update()
 	{
-		if(!StateManager.IsPlayingIndingRandom()) return;
+		if(!StateManager.IsPlayingIncludingRandom()) return;
 		CheckAwareness();
 		if (!CurrentlyAware)
 			return;

@@ -16,7 +16,7 @@ public class item_turretlaser : MonoBehaviour
 	public Color LineColourToxix = Color.green;
 	public float ToxicLoad = 10;
 	
-	private float _chargetTimer;
+	private float _chargeTimer;
 
 	private Color StartColour;
 	private Color EndColour;
@@ -48,7 +48,7 @@ public class item_turretlaser : MonoBehaviour
 
 	private void Update()
 	{
-		if(!StateManager.IsPlayingIndingRandom()) return;
+		if(!StateManager.IsPlayingIncludingRandom()) return;
 		CheckAwareness();
 		if (!CurrentlyAware)
 		{
@@ -65,13 +65,13 @@ public class item_turretlaser : MonoBehaviour
 		if (_hitpointdistance > 0)
 		{
 
-			if (_chargetTimer < ChargeTime)
+			if (_chargeTimer < ChargeTime)
 			{
-				_chargetTimer += Time.deltaTime;
+				_chargeTimer += Time.deltaTime;
 				SetLineLength(_hitpointdistance);
 				// With ChargeTime 3 and the timer at 1.5, the line is halfway between transparent
 				// and opaque.
-				SetLineAlpha(Color.Lerp(StartColour, EndColour, _chargetTimer/ChargeTime));
+				SetLineAlpha(Color.Lerp(StartColour, EndColour, _chargeTimer/ChargeTime));
 			}
 			else
 			{	
@@ -88,11 +88,11 @@ public class item_turretlaser : MonoBehaviour
 				}
 				// The next hit needs a full charge again. Charging resumes at once if the player
 				// is still on the ray.
-				_chargetTimer = 0;
+				_chargeTimer = 0;
 			}
 
 			// Volume is the sfx slider times the charge fraction, so it is 0 right after a hit.
-			src.volume = PlayerPrefs.GetFloat("sfx_slider")*(_chargetTimer/ChargeTime);
+			src.volume = PlayerPrefs.GetFloat("sfx_slider")*(_chargeTimer/ChargeTime);
 
 			if (!src.isPlaying)
 			{
@@ -107,7 +107,7 @@ public class item_turretlaser : MonoBehaviour
 			}
 			SetLineLength(0);
 			SetLineAlpha(StartColour);
-			_chargetTimer = 0;
+			_chargeTimer = 0;
 			
 		}
 	}
@@ -142,14 +142,14 @@ public class item_turretlaser : MonoBehaviour
 				// from zero.
 				SetLineAlpha(StartColour);
 				SetLineLength(0);
-				_chargetTimer = 0;
+				_chargeTimer = 0;
 			}
 		}
 	}
 
-	void SetLineLength(float ecks)
+	void SetLineLength(float length)
 	{
-		TheLine.SetPosition(1, new Vector3(ecks, 0, 0));
+		TheLine.SetPosition(1, new Vector3(length, 0, 0));
 	}
 	
 	void SetLineAlpha(Color col)

@@ -12,7 +12,7 @@ public class level_tile_ventleft : MonoBehaviour {
 	private bool _playerInside;
 
 	void Update(){
-		if (!StateManager.IsPlayingIndingRandom())
+		if (!StateManager.IsPlayingIncludingRandom())
 		{
 			return;
 		}

@@ -21,7 +21,7 @@ public class level_tile_ventup : MonoBehaviour {
 	}
 
 	void Update(){
-		if (!StateManager.IsPlayingIndingRandom())
+		if (!StateManager.IsPlayingIncludingRandom())
 		{
 			return;
 		}

@@ -12,10 +12,10 @@ public class player_airdrop : MonoBehaviour
 	public float ParticleLifeTime = 1.5f;
 	
 	void OnEnable() {
-		events.OnShiedlSavingPlayer += EventsOnOnShiedlSavingPlayer;
+		events.OnShieldSavingPlayer += EventsOnOnShieldSavingPlayer;
 	}
 
-	void EventsOnOnShiedlSavingPlayer() {
+	void EventsOnOnShieldSavingPlayer() {
 		TheParticle.Play();
 		events.RequestOneShotSFX(OneShotSFX.OxygenPickup, transform.position);
 		StartCoroutine(DisableParticles());
@@ -27,6 +27,6 @@ public class player_airdrop : MonoBehaviour
 	}
 	
 	void OnDisable() {
-		events.OnShiedlSavingPlayer -= EventsOnOnShiedlSavingPlayer;
+		events.OnShieldSavingPlayer -= EventsOnOnShieldSavingPlayer;
 	}
 }

@@ -18,7 +18,7 @@ public class player_fader : MonoBehaviour {
 
     void OnEnable()
     {
-        events.OnShiedlSavingPlayer += EventsOnOnShiedlSavingPlayer;
+        events.OnShieldSavingPlayer += EventsOnOnShieldSavingPlayer;
         events.OnGameStateChanging += EventsOnOnGameStateChanging;
     }
 
@@ -35,7 +35,7 @@ public class player_fader : MonoBehaviour {
     /// once; each ends opaque, and the second play_game request is ignored as the state already
     /// holds it.
     /// </summary>
-    private void EventsOnOnShiedlSavingPlayer()
+    private void EventsOnOnShieldSavingPlayer()
     {
         events.RequestGameStateChange(GameStates.moveCameraToPlayer);
 
@@ -44,7 +44,7 @@ public class player_fader : MonoBehaviour {
 
     void OnDisable()
     {
-        events.OnShiedlSavingPlayer -= EventsOnOnShiedlSavingPlayer;
+        events.OnShieldSavingPlayer -= EventsOnOnShieldSavingPlayer;
         events.OnGameStateChanging -= EventsOnOnGameStateChanging;
     }
 

@@ -25,7 +25,7 @@ public class player_magnet : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        if (!StateManager.IsPlayingIndingRandom())
+        if (!StateManager.IsPlayingIncludingRandom())
         {
             return;
         }

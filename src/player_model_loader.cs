@@ -6,7 +6,7 @@ public class player_model_loader : MonoBehaviour {
     {
         // Loads the last selected model by name from Resources/PlayerModels; an unknown name makes
         // Instantiate fail.
-        GameObject model = (GameObject)Instantiate(Resources.Load<GameObject>("PlayerModels/" + profile_manager.PlayerProfile.Models.LastModelSelected));
+        GameObject model = Instantiate(Resources.Load<GameObject>("PlayerModels/" + profile_manager.PlayerProfile.Models.LastModelSelected));
         model.transform.parent = transform;
         model.transform.localPosition = Vector3.zero;
     }

@@ -21,7 +21,7 @@ public class player_modelrotation : MonoBehaviour
 
         // Always spins in the negative z direction, at a rate set by the size of the current
         // rotation.
-        transform.Rotate(0,0,RotationSpeed*Mathf.Abs(playa.ReturnCurrentRotation())*-1f*Time.deltaTime);
+        transform.Rotate(0,0,RotationSpeed*Mathf.Abs(playa.ReturnCurrentTargetSpeed())*-1f*Time.deltaTime);
 
     }
 }

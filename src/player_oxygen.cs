@@ -27,7 +27,7 @@ public class player_oxygen : MonoBehaviour
     {
         Oxy = this;
         events.OnGameStateChanging += EventsOnOnGameStateChanging;
-        events.OnShiedlSavingPlayer += EventsOnOnShiedlSavingPlayer;
+        events.OnShieldSavingPlayer += EventsOnOnShieldSavingPlayer;
         events.OnPlayerHittingAirbubble += EventsOnOnPlayerHittingAirbubble;
         events.OnDroppingAirDrop += EventsOnOnDroppingAirDrop;
         events.OnPlayerHittingOxygenPenalty += EventsOnOnPlayerHittingOxygenPenalty;
@@ -88,7 +88,7 @@ public class player_oxygen : MonoBehaviour
         events.RequestTopNotification("+OXYGEN");
     }
 
-    void EventsOnOnShiedlSavingPlayer()
+    void EventsOnOnShieldSavingPlayer()
     {
         ResetOxygen();
         ResetConsumption();
@@ -106,7 +106,7 @@ public class player_oxygen : MonoBehaviour
     void OnDisable()
     {
         events.OnGameStateChanging -= EventsOnOnGameStateChanging;
-        events.OnShiedlSavingPlayer -= EventsOnOnShiedlSavingPlayer;
+        events.OnShieldSavingPlayer -= EventsOnOnShieldSavingPlayer;
         events.OnPlayerHittingAirbubble -= EventsOnOnPlayerHittingAirbubble;
         events.OnDroppingAirDrop -= EventsOnOnDroppingAirDrop;
         events.OnPlayerHittingOxygenPenalty -= EventsOnOnPlayerHittingOxygenPenalty;

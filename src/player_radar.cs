@@ -40,24 +40,24 @@ public class player_radar : MonoBehaviour
 		
 		UICam = GameObject.FindGameObjectWithTag("UICamera").GetComponent<tk2dCamera>();
 		
-		_finalrelicblip = Instantiate(FinalRelicBlipPrefab) as GameObject;
+		_finalrelicblip = Instantiate(FinalRelicBlipPrefab);
 		// Parks the blip off screen until the first Update positions it.
 		_finalrelicblip.transform.position = new Vector3(-Screen.width, -Screen.height, 0.0f);
 		
 		// The relic blip exists only with a radar upgrade; _relicBlip stays null otherwise and
 		// Update skips it.
 		if (profile_manager.PlayerProfile.Stats.RequestMultiplier(UpgradeProperties.radar_size_multiplier) > 0f) {
-			_relicBlip = Instantiate(RelicBlipPrefab) as GameObject;
+			_relicBlip = Instantiate(RelicBlipPrefab);
 			_relicBlip.transform.position = new Vector3(-Screen.width, -Screen.height, 0.0f);
 		}
 		
 		if (profile_manager.PlayerProfile.Stats.RequestMultiplier(UpgradeProperties.radar_detect_hazards) > 0f) {
-			_pointBlip = Instantiate(PointBlipPrefab) as GameObject;
+			_pointBlip = Instantiate(PointBlipPrefab);
 		}
 	}
 	
 	void Update() {
-		if (StateManager.IsPlayingIndingRandom()) {
+		if (StateManager.IsPlayingIncludingRandom()) {
 			var relicPos = WorldPosNearestRelic();
 			// The pickup blip is handled inside this block, so it never shows without the relic
 			// blip even when the hazard stat is above zero.
@@ -118,7 +118,7 @@ public class player_radar : MonoBehaviour
 	
 	//reference to level_generator for the nearest visible relic
 	private Vector3 WorldPosNearestRelic() {
-		float sqrDist = float.PositiveInfinity;
+		float nearestDistance = float.PositiveInfinity;
 		Vector3 outPos = Vector3.zero;
 		for (int i = 0; i < level_generator.RelicsInLevel.Count; i++) {
 			//is hidden...continue
@@ -139,8 +139,8 @@ public class player_radar : MonoBehaviour
 				continue;
 			}
 			//if relic is closer than our current...update
-			if (Vector3.Distance(pos, player_controller.PlayerPosition) < sqrDist) {
-				sqrDist = Vector3.Distance(pos, player_controller.PlayerPosition);
+			if (Vector3.Distance(pos, player_controller.PlayerPosition) < nearestDistance) {
+				nearestDistance = Vector3.Distance(pos, player_controller.PlayerPosition);
 				outPos = pos;
 			}
 		}
@@ -161,7 +161,7 @@ public class player_radar : MonoBehaviour
 	}
 	
 	private Vector3 WorldPosNearestPoint() {
-		float sqrDist = float.PositiveInfinity;
+		float nearestDistance = float.PositiveInfinity;
 		Vector3 outPos = Vector3.zero;
 		for (int i = 0; i < level_generator.CurrentLevelPickups.Count; i++) {
 			// Pickups may have no graphics object, so this check must come before activeSelf.
@@ -176,8 +176,8 @@ public class player_radar : MonoBehaviour
 			//set temp values
 			var pos = level_generator.CurrentLevelPickups[i].transform.position;
 			//if pickup is closer than our current...update
-			if (Vector3.Distance(pos, player_controller.PlayerPosition) < sqrDist) {
-				sqrDist = Vector3.Distance(pos, player_controller.PlayerPosition);
+			if (Vector3.Distance(pos, player_controller.PlayerPosition) < nearestDistance) {
+				nearestDistance = Vector3.Distance(pos, player_controller.PlayerPosition);
 				outPos = pos;
 			}
 		}
