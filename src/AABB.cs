@@ -23,8 +23,8 @@ public class AABB {
 	/// Strict comparisons: a point on an edge counts as outside, and a zero-size box contains
 	/// nothing.
 	/// </summary>
-	public bool IsPointContained(float exks, float why){
-		return exks > minX && exks < maxX && why > minY && why < maxY;
+	public bool IsPointContained(float x, float y){
+		return x > minX && x < maxX && y > minY && y < maxY;
 	}
 	
 }

@@ -47,15 +47,15 @@ public class AABB_center {
 	/// <summary>
 	/// Edges are excluded, as in AABB.
 	/// </summary>
-	public bool IsPointContained(float exks, float why){
-		return exks > minX && exks < maxX && why > minY && why < maxY;
+	public bool IsPointContained(float x, float y){
+		return x > minX && x < maxX && y > minY && y < maxY;
 	}	
 	
-	public bool IsPointContained(float exks, float why, bool debug){
+	public bool IsPointContained(float x, float y, bool debug){
 		if (debug) {
-				Debug.Log("player pos "+ exks+","+why+" box bounds "+minX+"-"+maxX+","+minY+"-"+maxY);
+				Debug.Log("player pos "+ x+","+y+" box bounds "+minX+"-"+maxX+","+minY+"-"+maxY);
 		}		
-		return exks > minX && exks < maxX && why > minY && why < maxY;
+		return x > minX && x < maxX && y > minY && y < maxY;
 	}
 	
 }

@@ -12,11 +12,11 @@ public class UI_oxygenresizer : MonoBehaviour {
     public float EndBarWidth = 6.4f;
     public tk2dSlicedSprite TheBackground;
     public tk2dClippedSprite TheBar;
-    private Vector3 BarPosition;
+    private Vector3 BackgroundPosition;
 
     #region Unity Methods
     private void Awake() {
-        BarPosition = TheBackground.transform.localPosition;
+        BackgroundPosition = TheBackground.transform.localPosition;
     }
     #endregion Unity Methods
 
@@ -29,7 +29,7 @@ public class UI_oxygenresizer : MonoBehaviour {
         float finalbar = Mathf.Clamp((EndBarWidth * CurrentUpgradeValue) / 3.45f, StartBarWidth, EndBarWidth);
         // Moves the background by half its extra width, e.g. (243.5-217)*0.5 ≈ 13.2, so a
         // centre-anchored sprite grows to one side only.
-        TheBackground.transform.localPosition = BarPosition + new Vector3((finalBack - StartBackWidth) * 0.5f, 0f, 0f);
+        TheBackground.transform.localPosition = BackgroundPosition + new Vector3((finalBack - StartBackWidth) * 0.5f, 0f, 0f);
         TheBackground.dimensions = new Vector2(finalBack, TheBackground.dimensions.y);
         TheBar.scale = new Vector3(finalbar, TheBar.scale.y, TheBar.scale.z);
     }

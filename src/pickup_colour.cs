@@ -18,6 +18,6 @@ public class pickup_colour : pickup_base {
 	{
 		// The integer Random.Range excludes its upper bound, so this picks 1, 2 or 3.
 		Colour = (ScoreColours)Random.Range(1, 4);;
-		GetComponentInChildren<Renderer>().material.color = (Color)manager_materials.Colours[(int)Colour];
+		GetComponentInChildren<Renderer>().material.color = manager_materials.Colours[(int)Colour];
 	}
 }

@@ -60,23 +60,23 @@ public class screen_deathscreen : MonoBehaviour
         
         if (SA_Singleton<UM_GameServiceManager>.Instance.ConnectionSate == UM_ConnectionState.CONNECTED && SA_Singleton<UM_GameServiceManager>.instance.Player != null)
         {
-            string easyID = "best_easy";
+            string leaderboardID = "best_easy";
             var difficulty = PlayerPrefs.GetInt("LastSelectedDifficulty");
             // Levels 2 and 3 pick the medium and hard boards. Level 1, a missing key (read as 0)
             // or any other value submits to best_easy.
             switch (difficulty)
             {
                 case 2:
-                    easyID = "best_medium";
+                    leaderboardID = "best_medium";
                     break;
                 case 3:
-                    easyID = "best_hard";
+                    leaderboardID = "best_hard";
                     break;
             }
 
             if (UM_GameServiceManager.Instance != null)
             {
-                UM_GameServiceManager.Instance.SubmitScore(easyID, screen_gamescore.CurrentScore);
+                UM_GameServiceManager.Instance.SubmitScore(leaderboardID, screen_gamescore.CurrentScore);
             }
         }
         // Under the "#.##" format a value of 0 prints as empty text, and 3.14159 prints as 3.14;

@@ -55,12 +55,12 @@ public class screen_gamescore : MonoBehaviour
             if (SA_Singleton<UM_GameServiceManager>.instance.Player != null)
             {
                 if (SA_Singleton<UM_GameServiceManager>.Instance.ConnectionSate == UM_ConnectionState.CONNECTED) {
-                    string easyID = "best_pit";
+                    string leaderboardID = "best_pit";
                
 
                     if (UM_GameServiceManager.Instance != null)
                     {
-                        UM_GameServiceManager.Instance.SubmitScore(easyID, screen_gamescore.CurrentScore);
+                        UM_GameServiceManager.Instance.SubmitScore(leaderboardID, screen_gamescore.CurrentScore);
                     }
                 }
             }

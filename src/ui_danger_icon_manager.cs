@@ -21,8 +21,8 @@ public class ui_danger_icon_manager : MonoBehaviour
     private void Awake()
     {
         instance = this;
-        _leftMarker = Instantiate(IconPrefab) as GameObject;
-        _rightMarker = Instantiate(IconPrefab) as GameObject;
+        _leftMarker = Instantiate(IconPrefab);
+        _rightMarker = Instantiate(IconPrefab);
     }
 
     private void Start()

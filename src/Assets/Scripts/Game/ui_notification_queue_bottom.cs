@@ -8,17 +8,17 @@ namespace Assets.Scripts.Game
 	{
 		void OnEnable ()
 		{
-			events.OnRequestingBottomNotification += EventsOnOnRequestingTopNotification;
+			events.OnRequestingBottomNotification += EventsOnOnRequestingBottomNotification;
 		}
 
-		private void EventsOnOnRequestingTopNotification (string message)
+		private void EventsOnOnRequestingBottomNotification (string message)
 		{
 			RequestNotification (message);
 		}
 
 		void OnDisable ()
 		{
-			events.OnRequestingBottomNotification -= EventsOnOnRequestingTopNotification;
+			events.OnRequestingBottomNotification -= EventsOnOnRequestingBottomNotification;
 		}
 	}
 }

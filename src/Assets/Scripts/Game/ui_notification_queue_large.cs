@@ -7,17 +7,17 @@ namespace Assets.Scripts.Game
 	{
 		void OnEnable ()
 		{
-			events.OnRequestingLargeNotification += EventsOnOnRequestingTopNotification;
+			events.OnRequestingLargeNotification += EventsOnOnRequestingLargeNotification;
 		}
 
-		private void EventsOnOnRequestingTopNotification (string message)
+		private void EventsOnOnRequestingLargeNotification (string message)
 		{
 			RequestNotification (message);
 		}
 
 		void OnDisable ()
 		{
-			events.OnRequestingLargeNotification -= EventsOnOnRequestingTopNotification;
+			events.OnRequestingLargeNotification -= EventsOnOnRequestingLargeNotification;
 		}
 	}
 }
